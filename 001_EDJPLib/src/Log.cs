@@ -25,7 +25,7 @@ public class Log
         includeTimeStamp = valIncludeTimestamp;
         // The first 9 characters are "_yyyyMMdd", so without the time all runs on one day append
         // to the same file.
-        _filename = Path.Combine(theFolderName, theApp + (appendTimeToFilename ? _timestamp : _timestamp[..9]) + ".log");
+        _filename = Path.Combine(theFolderName, theApp + (appendTimeToFilename ? _timestamp : _timestamp.Substring(0, 9)) + ".log");
         try
         {
             Directory.CreateDirectory(Path.GetDirectoryName(_filename));
