@@ -7,6 +7,25 @@ public abstract class ExternalHelperBase
     protected HelperResponse _helperResponse;
     protected Log _log;
 
+    /// <summary>
+    /// Base address that every outside call is sent to instead of its real host, read once from
+    /// the EDJP_SERVICES_URL environment variable (e.g. "http://127.0.0.1:8765"). Unset, calls go
+    /// to the real hosts.
+    /// </summary>
+    public static readonly string? ServicesBase = Environment.GetEnvironmentVariable("EDJP_SERVICES_URL")?.TrimEnd('/');
+
+    /// <summary>
+    /// Rewrites "https://host/path?query" to "&lt;ServicesBase&gt;/host/path?query" when
+    /// ServicesBase is set; otherwise returns the address unchanged.
+    /// </summary>
+    public static string ServiceUrl(string theUrl)
+    {
+        if (string.IsNullOrEmpty(ServicesBase))
+            return theUrl;
+        Uri uri = new Uri(theUrl);
+        return ServicesBase + "/" + uri.Host + uri.PathAndQuery;
+    }
+
     public void ResetError()
     {
         _lastError = "";
