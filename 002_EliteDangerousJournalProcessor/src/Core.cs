@@ -107,7 +107,7 @@ namespace EliteDangerousJournalProcessor
             log = new EDJPLib.Log(Globals.LogLocation, "EDJP", "Core", Globals.LogIncludeTimestampInFilename, true, Globals.DefaultLogLevel);
             log.WriteLine("\r\n-----------------------------------------------------------------------------------------");
             log.WriteLog("Core Initialised [EDJP v" + cfg.EDJPVersion() + "]", EDJPLib.LogLevel.MINIMAL);
-            long cpuAffinity = Process.GetCurrentProcess().ProcessorAffinity;
+            long cpuAffinity = Process.GetCurrentProcess().ProcessorAffinity.ToInt64();
             log.WriteLog("Processor Affinity: 0x" + cpuAffinity.ToString("X"), EDJPLib.LogLevel.MINIMAL);
             log.WriteLog($"Windows: {Environment.OSVersion}", EDJPLib.LogLevel.MINIMAL);
             sectorName = new SectorName();

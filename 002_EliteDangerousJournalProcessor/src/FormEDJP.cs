@@ -173,7 +173,7 @@ namespace EliteDangerousJournalProcessor
                     string[] lines = System.IO.File.ReadAllLines(FormConfig.ConfigFile);
                     // Lines are joined with spaces, which JSON treats as whitespace, so multi-line
                     // files parse the same as single-line ones.
-                    cfg = JsonSerializer.Deserialize<Config>(String.Join(' ', lines));
+                    cfg = JsonSerializer.Deserialize<Config>(String.Join(" ", lines));
                 }
                 catch (Exception ex)
                 {
@@ -498,7 +498,7 @@ namespace EliteDangerousJournalProcessor
 
         private async void btnTest_Click(object sender, EventArgs e)
         {
-            var ret = Application.SetHighDpiMode(HighDpiMode.SystemAware);
+            var ret = false; // Application.SetHighDpiMode does not exist on .NET Framework 4.8
             MessageBox.Show($"{ret}");
         }
 
