@@ -1298,7 +1298,7 @@ namespace EliteDangerousJournalProcessor
             overlay?.Dispose();
 
             // Set up overlay
-            string overlayLog = Path.Combine(Globals.LogLocation, "Overlay_", DateTime.Now.ToString("yyyyMMdd") + ".log");
+            string overlayLog = Path.Combine(Globals.LogLocation, "Overlay_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
             overlay = new Overlay(cfg!.OverlayFont, cfg.OverlayFontSize, monitor.X, monitor.Y, monitor.Width, monitor.Height, cfg!.OverlayFontColour,
                cfg.UseMessageOverlay, cfg.UseFSSOverlay, cfg.FSSOverlayAlpha, cfg.OverlayFPS, cfg.IndentLeftPopup, cfg.IndentRightPopup, overlayLog,
                     cfg.OverlayFPSMeasure, cfg.OverlayVSync);
