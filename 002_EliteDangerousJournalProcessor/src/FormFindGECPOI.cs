@@ -2,7 +2,6 @@ using EDJPLib;
 using EDJPLib.EDAstro;
 using EliteDangerousJournalProcessor.Properties;
 using System.Net.Http;
-using static EliteDangerousJournalProcessor.Constants;
 
 namespace EliteDangerousJournalProcessor
 {

@@ -1,0 +1,245 @@
+using System.Diagnostics;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text.Json;
+using System.Windows.Forms;
+using EDJPLib;
+using EDJPLib.JSON;
+using EliteDangerousJournalProcessor;
+using EliteDangerousJournalProcessor.JSON;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace EliteDangerousJournalProcessor.Tests;
+
+/// <summary>
+/// The forms of the main window's Config, Import, Distances, Coords -> Boxel and VSC -> Route
+/// buttons, driven as a user does: typing into their controls and clicking their buttons.
+/// </summary>
+public class FormsTests
+{
+    // Eol Prou RS-T d3-94
+    private const ulong EOL_PROU = 3238296097059;
+
+    private static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "edjp-forms-" + Guid.NewGuid().ToString("N"))).FullName;
+
+    public FormsTests()
+    {
+        Globals.DataLocation ??= Dir;
+        Globals.LogLocation ??= Dir;
+        Globals.CacheLocation ??= Dir;
+    }
+
+    private static T Get<T>(object theObject, string theField) =>
+        (T)theObject.GetType().GetField(theField, BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(theObject)!;
+
+    private static void Set(object theObject, string theField, object? theValue) =>
+        theObject.GetType().GetField(theField, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(theObject, theValue);
+
+    private static Control Find(Form theForm, string theName) => theForm.Controls.Find(theName, true).Single();
+
+    /// <summary>
+    /// Calls a private handler as a click does; a message box it opens is closed and its caption
+    /// returned (null when none opened).
+    /// </summary>
+    private static string? Click(Form theForm, string theHandler, object? theSender = null, EventArgs? theArgs = null)
+    {
+        string? caption = null;
+        using var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f.Modal) { caption = f.Text; timer.Stop(); f.Close(); return; }
+        };
+        timer.Start();
+        theForm.GetType().GetMethod(theHandler, BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(theForm, new[] { theSender, theArgs ?? EventArgs.Empty });
+        timer.Stop();
+        return caption;
+    }
+
+    /// <summary>
+    /// A Core holding only what the forms read of it.
+    /// </summary>
+    private static Core NewCore()
+    {
+        Core core = new Core();
+        Set(core, "cfg", new Config());
+        Set(core, "seenLast", new SeenLast());
+        Set(core, "parent", new FormEDJP());
+        Set(core, "sysClipboardHelper", new SysClipboardHelper(core, Path.Combine(Dir, Guid.NewGuid() + ".jsonl")));
+        return core;
+    }
+
+    [Fact]
+    public void ConfigSavesEditsInPlaceToTheFileReadBackAndRefusesAnInvalidValue()
+    {
+        Config cfg = new Config();
+        using FormConfig form = new FormConfig(cfg);
+        Find(form, "MessageTTL").Text = "7000";
+        Find(form, "DecimalSeparatorOverride").Text = ",";
+        ((CheckBox)Find(form, "AcceptLicense")).Checked = true;
+        Click(form, "KeyBox_KeyDown", Find(form, "KeyPresses.IncrementBoxel"), new KeyEventArgs(Keys.Control | Keys.Shift | Keys.K));
+
+        // One bad value: nothing is changed, nothing written, the dialog stays.
+        string before = File.Exists(FormConfig.ConfigFile) ? File.ReadAllText(FormConfig.ConfigFile) : "";
+        Find(form, "FSSOverlayAlpha").Text = "half";
+        Assert.Equal("Invalid value", Click(form, "btnSave_Click"));
+        Assert.Equal(5000, cfg.MessageTTL);
+        Assert.Equal(before, File.Exists(FormConfig.ConfigFile) ? File.ReadAllText(FormConfig.ConfigFile) : "");
+
+        Find(form, "FSSOverlayAlpha").Text = "60";
+        Assert.Null(Click(form, "btnSave_Click"));
+
+        long ctrlShiftK = (3L << 32) | (long)Keys.K;
+        Config read = JsonSerializer.Deserialize<Config>(string.Join(" ", File.ReadAllLines(FormConfig.ConfigFile)))!;
+        foreach (Config c in new[] { cfg, read })
+        {
+            Assert.Equal(7000, c.MessageTTL);
+            Assert.Equal(60, c.FSSOverlayAlpha);
+            Assert.Equal(',', c.DecimalSeparatorOverride);
+            Assert.True(c.AcceptLicense);
+            Assert.Equal(ctrlShiftK, c.KeyPresses["IncrementBoxel"]);
+            Assert.Equal(Config.GetDefaultKey("SystemCopy"), c.KeyPresses["SystemCopy"]);
+            Assert.Null(c.IndentLeftPopup);
+        }
+    }
+
+    [Fact]
+    public void SysClipboardImportsOneSystemALineAndRefusesAnEmptyList()
+    {
+        Core core = NewCore();
+        using FormSysClipboard form = new FormSysClipboard(core);
+        Find(form, "txtSystems").Text = "  Sol \r\n\r\nColonia\r\n";
+        Assert.Null(Click(form, "btnImport_Click"));
+        Assert.Equal(new[] { "Sol", "Colonia" }, core.SystemClipboardHelper.Systems);
+
+        using FormSysClipboard empty = new FormSysClipboard(core);
+        Find(empty, "txtSystems").Text = " \r\n";
+        Assert.Equal("Nothing to import", Click(empty, "btnImport_Click"));
+        Assert.Equal(new[] { "Sol", "Colonia" }, core.SystemClipboardHelper.Systems);
+    }
+
+    [Fact]
+    public void DistancesFromCurrentAndReferenceSystemToANamedSystem()
+    {
+        StartServices();
+        Core core = NewCore();
+        core.CurrentSystem = new SystemController { System = new EDJPSystem { SystemName = "Here", Coords = new Coords(3, 4, 0) } };
+        core.SeenLast.ReferenceSystem = "There";
+        core.SeenLast.ReferenceSystemCoords = new Coords(0, 0, 12);
+
+        using FormDistanceCompare form = new FormDistanceCompare(core);
+        Find(form, "txtSystem_1").Text = "Sol";
+        Find(form, "txtSystem_2").Text = "No Such System Anywhere";
+        Click(form, "btnCompare_Click");
+        // The lookups run after the click returns; the button comes back when they are done.
+        Stopwatch sw = Stopwatch.StartNew();
+        while (!Find(form, "btnCompare").Enabled && sw.Elapsed.TotalSeconds < 30)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+
+        Assert.Equal(5.0.ToString("0.00") + " ly", Find(form, "txtFromCurrent_1").Text);
+        Assert.Equal(12.0.ToString("0.00") + " ly", Find(form, "txtFromReference_1").Text);
+        Assert.Equal("not found", Find(form, "txtFromCurrent_2").Text);
+    }
+
+    [Fact]
+    public void CoordinatesAndMasscodeGiveTheirBoxelName()
+    {
+        Coords c = new ID64(EOL_PROU).EstimateCoords(true);
+        using FormCoordBoxel form = new FormCoordBoxel();
+        Click(form, "FormCoordBoxel_Load");
+        Find(form, "txtX").Text = c.X.ToString();
+        Find(form, "txtY").Text = c.Y.ToString();
+        Find(form, "txtZ").Text = c.Z.ToString();
+        ((ComboBox)Find(form, "cboxMasscode")).SelectedItem = 'd';
+        Find(form, "txtN2").Text = "94";
+
+        Assert.Null(Click(form, "btnConvert_Click"));
+        Assert.Equal("Eol Prou RS-T d3-", Find(form, "txtBoxel").Text);
+        Assert.Equal("Eol Prou RS-T d3-94", Find(form, "txtSystem").Text);
+        Assert.Equal(EOL_PROU.ToString(), Find(form, "txtID64").Text);
+    }
+
+    [Fact]
+    public void VisitedStarsZipBecomesARouteTheRouteHelperFollows()
+    {
+        // VisitedStarsCache.dat: five int32 (magic, version, first record, count, record length)
+        // padded to 48, then 16-byte records starting with the id64.
+        ulong second = new ID64(EOL_PROU) { N2 = 95 }.GetID64;
+        using MemoryStream dat = new MemoryStream();
+        using (BinaryWriter w = new BinaryWriter(dat, System.Text.Encoding.ASCII, true))
+        {
+            foreach (int i in new[] { 0x7F00, 200, 48, 2, 16 })
+                w.Write(i);
+            w.Write(new byte[28]);
+            foreach (ulong id in new[] { EOL_PROU, second })
+            {
+                w.Write(id);
+                w.Write(3u);
+                w.Write(9000u);
+            }
+        }
+        string zip = Path.Combine(Dir, "vsc.zip");
+        using (ZipOutputStream zos = new ZipOutputStream(File.Create(zip)))
+        {
+            zos.PutNextEntry(new ZipEntry("VisitedStarsCache.dat"));
+            zos.Write(dat.ToArray(), 0, (int)dat.Length);
+        }
+
+        string routeFile = Path.Combine(Dir, "vsc.route");
+        using FormVSCToRoute form = new FormVSCToRoute();
+        Click(form, "FormVSCToRoute_Load");
+        Find(form, "txtVSCFilename").Text = zip;
+        Find(form, "txtRouteFilename").Text = routeFile;
+        Assert.Equal("Route saved", Click(form, "btnConvert_Click"));
+
+        Route route = JsonSerializer.Deserialize<Route>(File.ReadAllText(routeFile))!;
+        Assert.Equal(new[] { "Eol Prou RS-T d3-94", "Eol Prou RS-T d3-95" }, route.RouteWaypoints.Select(r => r.SystemName));
+        Assert.True(route.AllWaypointsHaveCoords());
+        Assert.True(route.RouteWaypoints[0].Coords.DistanceTo(new ID64(EOL_PROU).EstimateCoords(true)) < 1);
+
+        // The route helper follows it as it follows any saved route.
+        FSDRouteHelper helper = new FSDRouteHelper();
+        string helperFile = Path.Combine(Dir, "fsdroute.json");
+        File.WriteAllText(helperFile, JsonSerializer.Serialize(new FSDRoute { Filename = routeFile, RouteMode = FSDRouteMode.FollowRoute }));
+        Set(helper, "_routehelperfilename", helperFile);
+        Set(helper, "_active", true);
+        Set(helper, "_log", new Log(Dir, "EDJP", "RouteHelper", false, true, LogLevel.Debug));
+        helper.ReadFile();
+        Assert.Equal(FSDRouteMode.FollowRoute, helper.RouteMode);
+        Assert.Equal("Eol Prou RS-T d3-94", helper.GetCurrentDestinationSystem());
+        Assert.True(Get<Route>(helper, "_route").ReachedWaypoint("not by name", EOL_PROU));
+    }
+
+    /// <summary>
+    /// Points outside calls at the replacement server of stubs/services: the one EDJP_SERVICES_URL
+    /// names, else one started here for these tests.
+    /// </summary>
+    private static void StartServices()
+    {
+        string? url = Environment.GetEnvironmentVariable("EDJP_SERVICES_URL");
+        if (string.IsNullOrEmpty(url))
+        {
+            string root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs", "services", "server.py")))
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar))!;
+            TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            Process server = Process.Start(new ProcessStartInfo("python3", $"stubs/services/server.py --port {port}") { WorkingDirectory = root, UseShellExecute = false })!;
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
+            url = $"http://127.0.0.1:{port}";
+            Environment.SetEnvironmentVariable("EDJP_SERVICES_URL", url);
+            for (int i = 0; i < 100; i++)
+            {
+                try { using TcpClient c = new TcpClient("127.0.0.1", port); break; }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+        }
+        // ServicesBase is read once; set it in case it was read before the variable was set.
+        typeof(ExternalHelperBase).GetField(nameof(ExternalHelperBase.ServicesBase))!.SetValue(null, url.TrimEnd('/'));
+    }
+}
