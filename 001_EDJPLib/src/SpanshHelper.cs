@@ -34,10 +34,10 @@ namespace EDJPLib
             client.DefaultRequestHeaders.Add("ContentType", "text/text");
             client.DefaultRequestHeaders.Add("User-Agent", _userAgent);
         }
-        private static string SpanshAPINearest { get { return "https://spansh.co.uk/api/nearest"; } }
-        private static string SpanshGetSystems { get { return "https://spansh.co.uk/api/systems"; } }
-        private static string SpanshRoute { get { return "https://spansh.co.uk/api/route"; } }
-        private static string SpanshResults { get { return "https://spansh.co.uk/api/results"; } }
+        private static string SpanshAPINearest { get { return ServiceUrl("https://spansh.co.uk/api/nearest"); } }
+        private static string SpanshGetSystems { get { return ServiceUrl("https://spansh.co.uk/api/systems"); } }
+        private static string SpanshRoute { get { return ServiceUrl("https://spansh.co.uk/api/route"); } }
+        private static string SpanshResults { get { return ServiceUrl("https://spansh.co.uk/api/results"); } }
 
         public async Task<SpanshSystem> FindNearestSystem(Coords theCoords)
         {

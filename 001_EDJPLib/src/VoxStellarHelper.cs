@@ -17,8 +17,8 @@ namespace EDJPLib
 
         private bool IsDebug = false;
 
-        private static string VSSubmitBoxelDebug { get { return "https://dev.voxstellar.com/api/v1/boxel/create"; } }
-        private static string VSSubmitBoxel { get { return "https://voxstellar.com/api/v1/boxel/create"; } }
+        private static string VSSubmitBoxelDebug { get { return ServiceUrl("https://dev.voxstellar.com/api/v1/boxel/create"); } }
+        private static string VSSubmitBoxel { get { return ServiceUrl("https://voxstellar.com/api/v1/boxel/create"); } }
 
         private static string AuthKeyDebug { get { return "Bearer <VOXSTELLAR_DEV_API_TOKEN>"; } }
         private static string AuthKey { get { return "Bearer <VOXSTELLAR_API_TOKEN>"; } }

@@ -456,7 +456,7 @@ public class FSDRouteHelper
                     else
                     {
                         // A non-empty name is taken as a system EDSM knows.
-                        if (edsmHelper.Response == HelperResponse.OK
+                        if (edsmHelper.Response == HelperResponse.Success
                             && coords.Name != string.Empty)
                         {
                             theDest.Coords = new Coords(coords.Coords.X, coords.Coords.Y, coords.Coords.Z);
@@ -539,7 +539,7 @@ public class FSDRouteHelper
                                 // SkipEDSMSystems passes over any system EDSM has data for. Each
                                 // one passed over counts towards MAX_SKIP.
                                 if ((_boxelSurvey.SkipCompleteSystems == true)
-                                    && (systemStatus.SystemStatus == EDSMSystemStatus.AllBodiesMapped))
+                                    && (systemStatus.SystemStatus == EDSMSystemStatus.Complete))
                                 {
                                     // either system complete or skipping EDSM Systems, and we have a match, so don't
                                     // populate the clipboard
@@ -547,7 +547,7 @@ public class FSDRouteHelper
                                     skipped++;
                                 }
                                 else if ((_boxelSurvey.SkipEDSMSystems == true)
-                                         && (systemStatus.SystemStatus != EDSMSystemStatus.NotMapped))
+                                         && (systemStatus.SystemStatus != EDSMSystemStatus.NotFound))
                                 {
                                     // system not skipping complete systems, but value of system is not nothing
                                     // so we need to skip

@@ -100,7 +100,7 @@ namespace EliteDangerousJournalProcessor
         {
             try
             {
-                var request1 = new HttpRequestMessage(HttpMethod.Get, "https://companion.orerve.net/visitedstars");
+                var request1 = new HttpRequestMessage(HttpMethod.Get, EDJPLib.ExternalHelperBase.ServiceUrl("https://companion.orerve.net/visitedstars"));
 
                 request1.Headers.Add("Authorization", "Bearer " + token);
 
@@ -126,7 +126,7 @@ namespace EliteDangerousJournalProcessor
                         // This writes into DATA under the current working directory and overwrites
                         // any earlier vsc.zip. If the folder does not exist, the write throws and
                         // the catch below reports it.
-                        string filename = Path.Combine(Environment.CurrentDirectory, "DATA") + "\\vsc.zip";
+                        string filename = Path.Combine(Environment.CurrentDirectory, "DATA", "vsc.zip");
                         File.WriteAllBytes(filename, response);
                         MessageBox.Show("vsc.zip saved in DATA folder", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
@@ -155,7 +155,7 @@ namespace EliteDangerousJournalProcessor
         {
             try
             {
-                var request1 = new HttpRequestMessage(HttpMethod.Get, "https://companion.orerve.net/communitygoals");
+                var request1 = new HttpRequestMessage(HttpMethod.Get, EDJPLib.ExternalHelperBase.ServiceUrl("https://companion.orerve.net/communitygoals"));
 
                 request1.Headers.Add("Authorization", "Bearer " + token);
 
@@ -174,7 +174,7 @@ namespace EliteDangerousJournalProcessor
 
                     if (cg.Length > 64)
                     {
-                        string filename = Path.Combine(Environment.CurrentDirectory, "DATA") + "\\cg.json";
+                        string filename = Path.Combine(Environment.CurrentDirectory, "DATA", "cg.json");
                         File.WriteAllText(filename, cg);
                         MessageBox.Show("cg.json saved in DATA folder", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;

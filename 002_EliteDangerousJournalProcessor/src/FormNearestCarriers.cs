@@ -44,7 +44,7 @@ namespace EliteDangerousJournalProcessor
             List<EDAstroCarrierLocation> ret = new List<EDAstroCarrierLocation>();
 
             // Any other affiliation value yields an empty list.
-            if (theAffiliation == CarrierAffiliation.DSA)
+            if (theAffiliation == CarrierAffiliation.DSSA)
             {
                 ret = await _getCarrierLocations(false, Path.Combine(Globals.CacheLocation, cachedssafilename), DSSA_MAXIMUM_CACHE_AGE_HOURS, theAffiliation);
             }
@@ -174,7 +174,7 @@ namespace EliteDangerousJournalProcessor
             this.Cursor = Cursors.WaitCursor;
             try
             {
-                List<EDAstroCarrierLocation> carriers = await GetCarrierLocations(CarrierAffiliation.DSA);
+                List<EDAstroCarrierLocation> carriers = await GetCarrierLocations(CarrierAffiliation.DSSA);
                 List<EDAstroCarrierLocation> igaucarriers = await GetCarrierLocations(CarrierAffiliation.IGAU);
 
                 // DSSA carriers are loaded first, so a carrier in both lists keeps its DSSA

@@ -8,23 +8,8 @@ namespace EDJPLib.EDSM
     /// System record from EDSM. Coords and Bodies are created up front so a response without them
     /// still reads as an empty system.
     /// </summary>
-    public class EDSMSystem
+    public class EDSMSystem : EDSMSystemBasic
     {
-        /// <summary>
-        /// The name of system
-        /// </summary>
-        [JsonPropertyName("name")]
-        public string Name { get; set; }
-        /// <summary>
-        /// The unique system address identifier using in the current game (64-bit id)
-        /// </summary>
-        [JsonPropertyName("id64")]
-        public UInt64? Id64 { get; set; }
-        /// <summary>
-        /// 3D co-ordinates of system relative to sol, x +=1 is 1 ly
-        /// </summary>
-        [JsonPropertyName("coords")]
-        public Coords Coords { get; set; }
         /// <summary>
         /// Total number of body in system from EDSM, including stars
         /// </summary>
