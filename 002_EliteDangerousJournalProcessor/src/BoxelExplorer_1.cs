@@ -155,8 +155,8 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception e)
             {
-                _log.WriteLog("[ReDraw] " + e.Message, LogLevel.ERROR);
-                _log.WriteLog("[ReDraw] " + e.StackTrace, LogLevel.DEBUG);
+                _log.WriteLog("[ReDraw] " + e.Message, LogLevel.Error);
+                _log.WriteLog("[ReDraw] " + e.StackTrace, LogLevel.Debug);
             }
         }
 

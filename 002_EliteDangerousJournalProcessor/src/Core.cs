@@ -106,16 +106,16 @@ namespace EliteDangerousJournalProcessor
             cfg = theCfg;
             log = new EDJPLib.Log(Globals.LogLocation, "EDJP", "Core", Globals.LogIncludeTimestampInFilename, true, Globals.DefaultLogLevel);
             log.WriteLine("\r\n-----------------------------------------------------------------------------------------");
-            log.WriteLog("Core Initialised [EDJP v" + cfg.EDJPVersion() + "]", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog("Core Initialised [EDJP v" + cfg.EDJPVersion() + "]", EDJPLib.LogLevel.Info);
             long cpuAffinity = Process.GetCurrentProcess().ProcessorAffinity;
-            log.WriteLog("Processor Affinity: 0x" + cpuAffinity.ToString("X"), EDJPLib.LogLevel.MINIMAL);
-            log.WriteLog($"Windows: {Environment.OSVersion}", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog("Processor Affinity: 0x" + cpuAffinity.ToString("X"), EDJPLib.LogLevel.Info);
+            log.WriteLog($"Windows: {Environment.OSVersion}", EDJPLib.LogLevel.Info);
             sectorName = new SectorName();
             parent = theParent;
             journalHandler = new SeenJournalHandler(Path.Combine(Globals.DataLocation, "journals.json"), this);
-            log.WriteLog("SeenJournalHandler initialised", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog("SeenJournalHandler initialised", EDJPLib.LogLevel.Info);
             commanderHandler = new CommanderHandler(Path.Combine(Globals.DataLocation, "commanders.jsonl"), this);
-            log.WriteLog("CommanderHandler initialised", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog("CommanderHandler initialised", EDJPLib.LogLevel.Info);
             isProcessing = false;
             isUpdateToDate = false;
             isStopping = false;
@@ -132,10 +132,10 @@ namespace EliteDangerousJournalProcessor
             {
                 UpdateParentDetails(seenLast, string.Empty);
             }
-            log.WriteLog("SeenLast initialised", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog("SeenLast initialised", EDJPLib.LogLevel.Info);
 
             elwSystemHandler = new ELWSystemHandler(Path.Combine(Globals.DataLocation, "elwsystems.jsonl"), this);
-            log.WriteLog("ELWSystemHandler initialised", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog("ELWSystemHandler initialised", EDJPLib.LogLevel.Info);
             // Both handlers start with their parameterless constructors. They are replaced with
             // per-commander files below only when the last commander is known.
             visitedSystemHandler = new VisitedSystemHandler();
@@ -159,7 +159,7 @@ namespace EliteDangerousJournalProcessor
 
                 ReadCurrentSystem();
             }
-            log.WriteLog("VisitedSystemHandler initialised", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog("VisitedSystemHandler initialised", EDJPLib.LogLevel.Info);
 
             UpdateSysClipboard();
 
@@ -185,10 +185,10 @@ namespace EliteDangerousJournalProcessor
             kpIncrementBoxel = cfg.KeyPresses.ContainsKey("IncrementBoxel") ? new KeyPressHandler(cfg.KeyPresses["IncrementBoxel"]) : new KeyPressHandler(JSON.Config.GetDefaultKey("IncrementBoxel"));
 
             imageHelper = new ImageHelper(this, cfg.ScreenshotPath, cfg.ScreenshotOutputPath, cfg.EnhancedImageFontFamily, cfg.ScreenshotNameFormat, cfg.FormatDateTime);
-            log.WriteLog("ImageHelper initialised", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog("ImageHelper initialised", EDJPLib.LogLevel.Info);
 
             clipboardHandler = new ClipboardHandler(cfg.UseInternalClipboard);
-            log.WriteLog($"ClipboardHandler initialised (interal = {cfg.UseInternalClipboard})", EDJPLib.LogLevel.MINIMAL);
+            log.WriteLog($"ClipboardHandler initialised (interal = {cfg.UseInternalClipboard})", EDJPLib.LogLevel.Info);
 
             TextHistory = "";
             nonPgSystemHelper = new NonPgSystemHelper(this);
@@ -214,7 +214,7 @@ namespace EliteDangerousJournalProcessor
                     }
                     catch (TaskCanceledException ex)
                     {
-                        log.WriteLog(ex.Message, EDJPLib.LogLevel.FATAL);
+                        log.WriteLog(ex.Message, EDJPLib.LogLevel.Fatal);
                         MessageBox.Show("An error occurred: " + ex.Message);
                         isProcessing = false;
                         noError = false;
@@ -223,8 +223,8 @@ namespace EliteDangerousJournalProcessor
                     {
                         // Any exception ends the loop for good. Journals are no longer read until
                         // the application restarts.
-                        log.WriteLog(ex.Message, EDJPLib.LogLevel.FATAL);
-                        log.WriteLog(ex.StackTrace ?? "", EDJPLib.LogLevel.FATAL);
+                        log.WriteLog(ex.Message, EDJPLib.LogLevel.Fatal);
+                        log.WriteLog(ex.StackTrace ?? "", EDJPLib.LogLevel.Fatal);
                         MessageBox.Show("An error occurred: " + ex.Message);
                         isProcessing = false;
                         noError = false;
@@ -276,7 +276,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception ex)
             {
-                log!.WriteLog("An error occurred [SaveCurrentSystemData]: " + ex.Message, EDJPLib.LogLevel.ERROR);
+                log!.WriteLog("An error occurred [SaveCurrentSystemData]: " + ex.Message, EDJPLib.LogLevel.Error);
             }
         }
 
@@ -410,7 +410,7 @@ namespace EliteDangerousJournalProcessor
                                         navRoutePlotterStatus = NavRoutePlotterStatus.Idle;
                                         if (RouteHelper!.StopCollectingSystems())
                                         {
-                                            AddMessage("No longer capturing systems for route", QueuePosition.TOP_LEFT);
+                                            AddMessage("No longer capturing systems for route", QueuePosition.BottomLeft);
                                         }
                                     }
                                     guiFocus = focus;
@@ -430,7 +430,7 @@ namespace EliteDangerousJournalProcessor
             {
                 if (guiErrorCountdown == 0)
                 {
-                    Log!.WriteLog("Error reading status.json: " + ex.Message, EDJPLib.LogLevel.ERROR);
+                    Log!.WriteLog("Error reading status.json: " + ex.Message, EDJPLib.LogLevel.Error);
                     // At 50 ms per heartbeat, 600 ticks means at most one logged Status.json error
                     // about every 30 seconds. Later failures inside that window are silent.
                     guiErrorCountdown = 600;  // x HEARTBEAT_INTERVAL
@@ -467,10 +467,10 @@ namespace EliteDangerousJournalProcessor
             switch (theStatus)
             {
                 case NavRoutePlotterStatus.CollectSystemsSelect:
-                    AddMessage("Capturing clicked systems, leave Galaxy Map to finish", QueuePosition.TOP_LEFT);
+                    AddMessage("Capturing clicked systems, leave Galaxy Map to finish", QueuePosition.BottomLeft);
                     return;
                 case NavRoutePlotterStatus.CollectSystemsPlotRoute:
-                    AddMessage("Capturing plotted routes, leave Galaxy Map to finish", QueuePosition.TOP_LEFT);
+                    AddMessage("Capturing plotted routes, leave Galaxy Map to finish", QueuePosition.BottomLeft);
                     return;
             }
         }
@@ -502,7 +502,7 @@ namespace EliteDangerousJournalProcessor
                 // holds it true until setup ends.
                 if (isDoingHeartbeat)
                 {
-                    Log!.WriteLog("Heartbeat murmur", EDJPLib.LogLevel.DEBUG);
+                    Log!.WriteLog("Heartbeat murmur", EDJPLib.LogLevel.Debug);
                     return;
                 }
 
@@ -570,7 +570,7 @@ namespace EliteDangerousJournalProcessor
                         currentJournal = GetNewestJournal();
                         if (currentJournal.FullName != seenLast.JournalFullPath)
                         {
-                            log!.WriteLog($"New Journal seen: {currentJournal.Name} [{currentJournal.FullName},{seenLast.JournalFullPath},{seenLast.Journal.Filename}]", EDJPLib.LogLevel.MINIMAL);
+                            log!.WriteLog($"New Journal seen: {currentJournal.Name} [{currentJournal.FullName},{seenLast.JournalFullPath},{seenLast.Journal.Filename}]", EDJPLib.LogLevel.Info);
                             seenLast.Journal.Filename = currentJournal.Name;
                             seenLast.JournalFullPath = currentJournal.FullName;
                             // A newly seen newest journal is read from byte 0 and becomes the file
@@ -604,7 +604,7 @@ namespace EliteDangerousJournalProcessor
 
                     if (isStopping)
                     {
-                        log!.WriteLog("isProcessing set false", EDJPLib.LogLevel.DETAILED);
+                        log!.WriteLog("isProcessing set false", EDJPLib.LogLevel.Debug);
                         isProcessing = false;
                         isStopping = false;
                         explorationValueHandler!.Flush();
@@ -645,7 +645,7 @@ namespace EliteDangerousJournalProcessor
 
                                 bool isBeta = false;
                                 this.parent!.UpdateProgress("Processing " + currentJournal.Name);
-                                log!.WriteLog("Processing " + currentJournal.Name, EDJPLib.LogLevel.MINIMAL);
+                                log!.WriteLog("Processing " + currentJournal.Name, EDJPLib.LogLevel.Info);
 
                                 using (StreamReader fh = new StreamReader(fs))
                                 {
@@ -674,7 +674,7 @@ namespace EliteDangerousJournalProcessor
 
                             if (isStopping)
                             {
-                                log!.WriteLog("isProcessing set false", EDJPLib.LogLevel.DETAILED);
+                                log!.WriteLog("isProcessing set false", EDJPLib.LogLevel.Debug);
                                 isStopping = false;
                                 isProcessing = false;
                                 explorationValueHandler!.Flush();
@@ -747,7 +747,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception ex)
             {
-                log!.WriteLog("[GetJournalList] " + ex.Message, EDJPLib.LogLevel.ERROR);
+                log!.WriteLog("[GetJournalList] " + ex.Message, EDJPLib.LogLevel.Error);
                 isProcessing = false;
                 this.parent!.UpdateCoreButton();
             }
@@ -779,7 +779,7 @@ namespace EliteDangerousJournalProcessor
             }
             if (flong == 0)
             {
-                log!.WriteLog("Failed to parse Journal " + theFilename, EDJPLib.LogLevel.NORMAL);
+                log!.WriteLog("Failed to parse Journal " + theFilename, EDJPLib.LogLevel.Info);
             }
             return flong;
         }
@@ -797,13 +797,13 @@ namespace EliteDangerousJournalProcessor
         {
             // Route hotkeys are read only when a route mode is active and processing is up to
             // date.
-            if ((this.routeHelper!.RouteMode != FSDRouteHelper.FSDRouteMode.None) && IsProcessingAndUpToDate)
+            if (this.routeHelper != null && (this.routeHelper.RouteMode != JSON.FSDRouteMode.None) && IsProcessingAndUpToDate)
             {
                 if (kpIncrementBoxel!.JustPressed())
                 {
                     if (await this.routeHelper.IncrementBoxel())
                     {
-                        this.AddMessage("Boxel skipped, Clipboard set to " + this.routeHelper.GetCurrentDestinationSystem(), QueuePosition.TOP_LEFT);
+                        this.AddMessage("Boxel skipped, Clipboard set to " + this.routeHelper.GetCurrentDestinationSystem(), QueuePosition.BottomLeft);
                     }
                     this.UpdateParentDetails(string.Empty, string.Empty, string.Empty, this.routeHelper.CurrentMode, 0, string.Empty);
                 }
@@ -812,11 +812,11 @@ namespace EliteDangerousJournalProcessor
                 {
                     if (await this.routeHelper.IncrementRoute())
                     {
-                        this.AddMessage("Clipboard set to " + this.routeHelper.GetCurrentDestinationSystem(), QueuePosition.TOP_LEFT);
+                        this.AddMessage("Clipboard set to " + this.routeHelper.GetCurrentDestinationSystem(), QueuePosition.BottomLeft);
                     }
                     else
                     {
-                        this.AddMessage("Cannot target next system", QueuePosition.TOP_LEFT, false);
+                        this.AddMessage("Cannot target next system", QueuePosition.BottomLeft, false);
                     }
                     this.UpdateParentDetails(string.Empty, string.Empty, string.Empty, this.routeHelper.CurrentMode, 0, string.Empty);
                 }
@@ -825,11 +825,11 @@ namespace EliteDangerousJournalProcessor
                 {
                     if (this.routeHelper.DecrementRoute())
                     {
-                        this.AddMessage("Clipboard set to " + this.routeHelper.GetCurrentDestinationSystem(), QueuePosition.TOP_LEFT);
+                        this.AddMessage("Clipboard set to " + this.routeHelper.GetCurrentDestinationSystem(), QueuePosition.BottomLeft);
                     }
                     else
                     {
-                        this.AddMessage("Cannot target previous system", QueuePosition.TOP_LEFT, false);
+                        this.AddMessage("Cannot target previous system", QueuePosition.BottomLeft, false);
                     }
                     this.UpdateParentDetails(string.Empty, string.Empty, string.Empty, this.routeHelper.CurrentMode, 0, string.Empty);
                 }
@@ -838,7 +838,7 @@ namespace EliteDangerousJournalProcessor
                 {
                     string str = this.routeHelper.GetCurrentDestinationSystem()!;
                     this.clipboardHandler!.SetText(str);
-                    this.AddMessage("Clipboard set to " + str, QueuePosition.TOP_LEFT, false);
+                    this.AddMessage("Clipboard set to " + str, QueuePosition.BottomLeft, false);
                 }
             }
 
@@ -852,18 +852,18 @@ namespace EliteDangerousJournalProcessor
                     // becomes (1 + 1) % 2 = 0.
                     overlayMonitor = (overlayMonitor + 1) % Screen.AllScreens.Count();
                     InitialiseOverlay(overlayMonitor);
-                    this.AddMessage($"OverlayMonitor set to {overlayMonitor}", QueuePosition.TOP_LEFT);
+                    this.AddMessage($"OverlayMonitor set to {overlayMonitor}", QueuePosition.BottomLeft);
                 }
                 else
                 {
-                    this.AddMessage("OverlayMonitor cannot be cycled when DisplayMonitor is default, amend config", QueuePosition.TOP_LEFT);
+                    this.AddMessage("OverlayMonitor cannot be cycled when DisplayMonitor is default, amend config", QueuePosition.BottomLeft);
                 }
             }
 
             if (kpEnhanceNext!.JustPressed())
             {
                 EnhanceImage = !EnhanceImage;
-                this.AddMessage("Next screenshot will " + (EnhanceImage ? "be" : "not be") + " enhanced", QueuePosition.TOP_LEFT);
+                this.AddMessage("Next screenshot will " + (EnhanceImage ? "be" : "not be") + " enhanced", QueuePosition.BottomLeft);
             }
 
             if (cfg!.UseInternalClipboard && kpInternalPaste!.JustPressed())
@@ -891,7 +891,7 @@ namespace EliteDangerousJournalProcessor
                 {
                     string str = this.sysClipboardHelper.CurrentSystem!;
                     this.clipboardHandler!.SetText(str);
-                    this.AddMessage("Clipboard set to " + str, QueuePosition.TOP_LEFT, false);
+                    this.AddMessage("Clipboard set to " + str, QueuePosition.BottomLeft, false);
                 }
 
                 if (kpSysClipboardIncrement!.JustPressed())
@@ -900,12 +900,12 @@ namespace EliteDangerousJournalProcessor
                     {
                         string str = this.sysClipboardHelper.CurrentSystem!;
                         this.clipboardHandler!.SetText(str);
-                        this.AddMessage("Clipboard set to " + str, QueuePosition.TOP_LEFT, false);
+                        this.AddMessage("Clipboard set to " + str, QueuePosition.BottomLeft, false);
                         UpdateSysClipboard();
                     }
                     else
                     {
-                        this.AddMessage("Cannot increment System Clipboard", QueuePosition.TOP_LEFT, false);
+                        this.AddMessage("Cannot increment System Clipboard", QueuePosition.BottomLeft, false);
                     }
                 }
 
@@ -915,12 +915,12 @@ namespace EliteDangerousJournalProcessor
                     {
                         string str = this.sysClipboardHelper.CurrentSystem!;
                         this.clipboardHandler!.SetText(str);
-                        this.AddMessage("Clipboard set to " + str, QueuePosition.TOP_LEFT, false);
+                        this.AddMessage("Clipboard set to " + str, QueuePosition.BottomLeft, false);
                         UpdateSysClipboard();
                     }
                     else
                     {
-                        this.AddMessage("Cannot decrement System Clipboard", QueuePosition.TOP_LEFT, false);
+                        this.AddMessage("Cannot decrement System Clipboard", QueuePosition.BottomLeft, false);
                     }
                 }
             }
@@ -954,7 +954,7 @@ namespace EliteDangerousJournalProcessor
                         catch (Exception ex)
                         {
                             // An unparseable line is logged at DEBUG level and skipped.
-                            log!.WriteLog("Error deserializing JSON: " + ex.Message, EDJPLib.LogLevel.DEBUG);
+                            log!.WriteLog("Error deserializing JSON: " + ex.Message, EDJPLib.LogLevel.Debug);
                         }
                         cnt++;
                     }
@@ -998,7 +998,7 @@ namespace EliteDangerousJournalProcessor
                     Path.Combine(Globals.DataLocation, commanderHandler.Get(theCommanderName).FID, "exploration_sold.dat"), cfg!.TerraformablePercentageWW,
                     cfg.TerraformablePercentageHMC, cfg.TerraformablePercentageOther);
 
-                log!.WriteLog("New Commander Seen - VisitedSystemHandler/ExplorationValueHandler initialised [" + commanderHandler.Get(theCommanderName).FID + "]", EDJPLib.LogLevel.MINIMAL);
+                log!.WriteLog("New Commander Seen - VisitedSystemHandler/ExplorationValueHandler initialised [" + commanderHandler.Get(theCommanderName).FID + "]", EDJPLib.LogLevel.Info);
 
                 this.routeHelper = new FSDRouteHelper(Path.Combine(Globals.DataLocation, commanderHandler.Get(seenLast.CommanderName).FID, "router.jsonl"), this, cfg!);
 
@@ -1021,7 +1021,7 @@ namespace EliteDangerousJournalProcessor
             // An empty name falls back to the ship type, and an empty type becomes "-".
             this.SeenLast.ShipName = string.IsNullOrEmpty(theShipName) ? theShipType : theShipName;
             this.SeenLast.ShipID = theShipID;
-            log!.WriteLog($"Ship loudout {theShipType}/{theShipName}/{theShipID}]", EDJPLib.LogLevel.DETAILED);
+            log!.WriteLog($"Ship loudout {theShipType}/{theShipName}/{theShipID}]", EDJPLib.LogLevel.Debug);
 
             if (this.IsProcessingAndUpToDate)
             {
@@ -1105,7 +1105,7 @@ namespace EliteDangerousJournalProcessor
                         overlay.PurgeAllAndDeactivate();
                     }
                 }
-                log!.WriteLog($"isProcessing is {isProcessing}, isUpdateToDate is {isUpdateToDate}, isStopping is {isStopping}", EDJPLib.LogLevel.MINIMAL);
+                log!.WriteLog($"isProcessing is {isProcessing}, isUpdateToDate is {isUpdateToDate}, isStopping is {isStopping}", EDJPLib.LogLevel.Info);
             }
         }
 
@@ -1127,6 +1127,14 @@ namespace EliteDangerousJournalProcessor
         }
 
         public bool IsProcessingAndUpToDate { get { return isProcessing && isUpdateToDate; } }
+
+        /// <summary>
+        /// Adds a message at the default position, purging as the config says.
+        /// </summary>
+        public void AddMessage(string theMessage)
+        {
+            AddMessage(theMessage, QueuePosition.BottomLeft);
+        }
 
         public void AddMessage(string theMessage, QueuePosition thePosition)
         {
@@ -1171,7 +1179,7 @@ namespace EliteDangerousJournalProcessor
         {
             // Any code that saves or reads the current system must check for the empty-string
             // result.
-            if (seenLast != null)
+            if (seenLast != null && commanderHandler!.Exists(seenLast.CommanderName))
             {
                 return Path.Combine(Globals.DataLocation, commanderHandler!.Get(seenLast.CommanderName).FID, "current.dat");
             }
@@ -1202,7 +1210,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 catch (Exception ex)
                 {
-                    log!.WriteLog("Failed to write current system data [" + CurrentSystemFilename() + "]: " + ex.Message, EDJPLib.LogLevel.ERROR);
+                    log!.WriteLog("Failed to write current system data [" + CurrentSystemFilename() + "]: " + ex.Message, EDJPLib.LogLevel.Error);
                 }
             }
         }
@@ -1219,11 +1227,11 @@ namespace EliteDangerousJournalProcessor
                     // If the saved file fails to parse, the existing currentSystem stays in use.
                     SystemController sc = JsonSerializer.Deserialize<SystemController>(csysjson)!;
                     currentSystem = sc;
-                    log!.WriteLog("CurrentSystem read [" + fn + "]", EDJPLib.LogLevel.DETAILED);
+                    log!.WriteLog("CurrentSystem read [" + fn + "]", EDJPLib.LogLevel.Debug);
                 }
                 catch (Exception ex)
                 {
-                    log!.WriteLog("Failed to read current system data [" + fn + "]: " + ex.Message, EDJPLib.LogLevel.ERROR);
+                    log!.WriteLog("Failed to read current system data [" + fn + "]: " + ex.Message, EDJPLib.LogLevel.Error);
                 }
             }
         }
@@ -1243,7 +1251,7 @@ namespace EliteDangerousJournalProcessor
             {
                 this.ClipboardHandler.SetText(sysClipboardHelper!.CurrentSystem);
                 this.UpdateSysClipboard();
-                this.AddMessage($"Clipboard set to {sysClipboardHelper!.CurrentSystem}", QueuePosition.TOP_LEFT, true);
+                this.AddMessage($"Clipboard set to {sysClipboardHelper!.CurrentSystem}", QueuePosition.BottomLeft, true);
             }
             return cleared;
         }
@@ -1259,7 +1267,7 @@ namespace EliteDangerousJournalProcessor
             // The message box blocks until it is dismissed. Logging is wrapped in try because the
             // log may already have been released by Dispose.
             MessageBox.Show(theMessage, "Fatal Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            try { Log.WriteLog(theMessage, EDJPLib.LogLevel.FATAL); } catch { };
+            try { Log.WriteLog(theMessage, EDJPLib.LogLevel.Fatal); } catch { };
             Environment.Exit(-1);
         }
 
@@ -1302,12 +1310,12 @@ namespace EliteDangerousJournalProcessor
             overlay = new Overlay(cfg!.OverlayFont, cfg.OverlayFontSize, monitor.X, monitor.Y, monitor.Width, monitor.Height, cfg!.OverlayFontColour,
                cfg.UseMessageOverlay, cfg.UseFSSOverlay, cfg.FSSOverlayAlpha, cfg.OverlayFPS, cfg.IndentLeftPopup, cfg.IndentRightPopup, overlayLog,
                     cfg.OverlayFPSMeasure, cfg.OverlayVSync);
-            log!.WriteLog($"Overlay initialised [{cfg.UseFSSOverlay},{cfg.UseMessageOverlay}]", EDJPLib.LogLevel.MINIMAL);
+            log!.WriteLog($"Overlay initialised [{cfg.UseFSSOverlay},{cfg.UseMessageOverlay}]", EDJPLib.LogLevel.Info);
             // AlwaysOn is set before Run so that it applies from the first frame.
             if (cfg!.AlwaysShowOverlay)
             {
-                overlay.AlwaysOn = true;
-                log!.WriteLog("Overlay set to AlwaysOn is true", EDJPLib.LogLevel.MINIMAL);
+                overlay.DisplayOverride = true;
+                log!.WriteLog("Overlay set to AlwaysOn is true", EDJPLib.LogLevel.Info);
             }
             overlay.Run();
         }

@@ -81,7 +81,7 @@ namespace EliteDangerousJournalProcessor
             }
             else
             {
-                _core!.Log.WriteLog($"ELW System already seen: {theSystem.System.SystemName}", EDJPLib.LogLevel.LOG_WARNING);
+                _core!.Log.WriteLog($"ELW System already seen: {theSystem.System.SystemName}", EDJPLib.LogLevel.Warning);
             }
 
             WriteLine(elws);
@@ -109,7 +109,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception e)
             {
-                _core!.Log.WriteLog($"An error occurred writing to {_filename}: {e.Message}", EDJPLib.LogLevel.LOG_ERROR);
+                _core!.Log.WriteLog($"An error occurred writing to {_filename}: {e.Message}", EDJPLib.LogLevel.Error);
             }
         }
 

@@ -135,7 +135,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch(Exception e)
             {
-                _log.WriteLog("An error occurred in ReadSoldData: " + e.Message, EDJPLib.LogLevel.LOG_ERROR);
+                _log.WriteLog("An error occurred in ReadSoldData: " + e.Message, EDJPLib.LogLevel.Error);
                 // Once inactive, Flush no longer writes, so a file that failed to read is left on
                 // disk as it is.
                 _active = false;
@@ -152,7 +152,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch(Exception e)
             {
-                _log.WriteLog("An error occurred in WriteExplorationDataValue: " + e.Message, EDJPLib.LogLevel.LOG_ERROR);
+                _log.WriteLog("An error occurred in WriteExplorationDataValue: " + e.Message, EDJPLib.LogLevel.Error);
             }
         }
 
@@ -205,7 +205,7 @@ namespace EliteDangerousJournalProcessor
                             }
                             else
                             {
-                                _log.WriteLog($"Duplicate key {bodykey} in {systemname} [ReadCurrentData]", EDJPLib.LogLevel.LOG_WARNING);
+                                _log.WriteLog($"Duplicate key {bodykey} in {systemname} [ReadCurrentData]", EDJPLib.LogLevel.Warning);
                             }
                         }
 
@@ -217,7 +217,7 @@ namespace EliteDangerousJournalProcessor
                         }
                         else
                         {
-                            _log.WriteLog($"Duplicate key {systemname} [ReadCurrentData]", EDJPLib.LogLevel.LOG_WARNING);
+                            _log.WriteLog($"Duplicate key {systemname} [ReadCurrentData]", EDJPLib.LogLevel.Warning);
                         }
                     }
                 }
@@ -236,7 +236,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch(Exception e)
             {
-                _log.WriteLog("An error occurred in ReadCurrentData: " + e.Message, EDJPLib.LogLevel.LOG_ERROR);
+                _log.WriteLog("An error occurred in ReadCurrentData: " + e.Message, EDJPLib.LogLevel.Error);
                 _active = false;
             }
         }
@@ -266,7 +266,7 @@ namespace EliteDangerousJournalProcessor
                         _sold.Add(theID64);
                         intAddCount++;
                     }
-                    _log.WriteLog("current system data sold [" + currentSystem + "]", EDJPLib.LogLevel.LOG_INFORMATION);
+                    _log.WriteLog("current system data sold [" + currentSystem + "]", EDJPLib.LogLevel.Info);
                 }
 
                 // A blank name before the cut-off date is taken as a sale of everything. Held
@@ -294,7 +294,7 @@ namespace EliteDangerousJournalProcessor
                     if (_data.Count > 0)
                     {
                         _data = new Dictionary<string, ExplorationValueSystem>();
-                        _log.WriteLog($"blank systemname seen before " + Globals.MinExplorationDataCollectionDate + ", wiping all exploration data", EDJPLib.LogLevel.LOG_INFORMATION);
+                        _log.WriteLog($"blank systemname seen before " + Globals.MinExplorationDataCollectionDate + ", wiping all exploration data", EDJPLib.LogLevel.Info);
                     }
                     wiped = true;
                     continue;
@@ -323,7 +323,7 @@ namespace EliteDangerousJournalProcessor
                 }
             }
 
-            _log.WriteLog($"{theSystems.Count} in List, {intAddCount} added to sold, {intHeldCount} removed from current, {intDupeCount} already sold", EDJPLib.LogLevel.LOG_INFORMATION);
+            _log.WriteLog($"{theSystems.Count} in List, {intAddCount} added to sold, {intHeldCount} removed from current, {intDupeCount} already sold", EDJPLib.LogLevel.Info);
             
             // need to update sold before any wiping can take place
 
@@ -340,7 +340,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 
                 _data = new Dictionary<string, ExplorationValueSystem>();
-                _log.WriteLog($"Wiping sold data because sale seen and bugs", EDJPLib.LogLevel.LOG_INFORMATION);
+                _log.WriteLog($"Wiping sold data because sale seen and bugs", EDJPLib.LogLevel.Info);
             }
 
             return(wiped);
@@ -876,7 +876,7 @@ namespace EliteDangerousJournalProcessor
                 {
                     msWriteBuffer.WriteTo(fs);
                 }
-                _log.WriteLog($"{msWriteBuffer.Length} bytes written for sold data", EDJPLib.LogLevel.LOG_INFORMATION);
+                _log.WriteLog($"{msWriteBuffer.Length} bytes written for sold data", EDJPLib.LogLevel.Info);
                 bw.Close();
                 msWriteBuffer.Close();
 
@@ -911,7 +911,7 @@ namespace EliteDangerousJournalProcessor
                 {
                     msWriteBuffer.WriteTo(fs2);
                 }
-                _log.WriteLog($"{msWriteBuffer.Length} bytes written for current data", EDJPLib.LogLevel.LOG_INFORMATION);
+                _log.WriteLog($"{msWriteBuffer.Length} bytes written for current data", EDJPLib.LogLevel.Info);
                 bw.Close();
                 msWriteBuffer.Close();
 
@@ -919,7 +919,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception e)
             {
-                _log.WriteLog("An error occurred in Flush: " + e.Message, EDJPLib.LogLevel.LOG_ERROR);
+                _log.WriteLog("An error occurred in Flush: " + e.Message, EDJPLib.LogLevel.Error);
             }
         }
 

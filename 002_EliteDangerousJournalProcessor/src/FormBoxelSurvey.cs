@@ -294,7 +294,7 @@ namespace EliteDangerousJournalProcessor
                     BoxelSurvey bs = System.Text.Json.JsonSerializer.Deserialize<BoxelSurvey>(json, (System.Text.Json.JsonSerializerOptions)null);
                     // Old-format files are converted in memory before they fill the form. They are
                     // written in the new format only when saved.
-                    if (bs.Version == 1) { _ = bs.ConvertVersion1ToVersion2(); }
+                    if (bs.Version == 1) { bs.ConvertVersion1ToVersion2(); }
 
                     InitialiseDetails(bs);
                 }
@@ -462,13 +462,13 @@ namespace EliteDangerousJournalProcessor
                     List<EDSMSystemSphere> vis_result = await _edsmHelper.GetVisitedCube(bs.ID64);
                     if (_edsmHelper.HasError)
                     {
-                        _ = _log.WriteLog("An error occurred in EDSM call: " + _edsmHelper.ErrorMessage, LogLevel.Error);
+                        _log.WriteLog("An error occurred in EDSM call: " + _edsmHelper.ErrorMessage, LogLevel.Error);
                         _LastEDSMMessage = "An error occurred in EDSM call: " + _edsmHelper.ErrorMessage + "\r\nClick OK to continue";
                         MessageBox.Show(_LastEDSMMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else if (vis_result == null)
                     {
-                        _ = _log.WriteLog("EDSM returned an empty response", LogLevel.Warning);
+                        _log.WriteLog("EDSM returned an empty response", LogLevel.Warning);
                         _LastEDSMMessage = "EDSM returned an empty response for initial system check";
                         MessageBox.Show(_LastEDSMMessage + "\r\n\r\nClick OK to continue", "Empty Response", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
@@ -551,14 +551,14 @@ namespace EliteDangerousJournalProcessor
                         string startsys = _core.RouteHelper.GetCurrentDestinationSystem();
                         string mess = $"Boxel survey started at {startsys}, " + lastcount.ToString() + " system(s) already seen";
                         _log.WriteLog(mess, LogLevel.Info);
-                        _core.AddMessage(mess ?? "", EliteOverlay.QueuePosition.bottom_left, false);
+                        _core.AddMessage(mess ?? "", EliteOverlay.QueuePosition.BottomLeft, false);
                         // The start system goes to the clipboard, ready to paste.
                         _core.ClipboardHandler.SetText(startsys);
                     }
                     else
                     {
                         _log.WriteLog("An error occurred reading boxel survey", LogLevel.Error);
-                        _core.AddMessage("An error occurred reading boxel survey", EliteOverlay.QueuePosition.bottom_left, false);
+                        _core.AddMessage("An error occurred reading boxel survey", EliteOverlay.QueuePosition.BottomLeft, false);
                     }
                     this.Close();
                 }

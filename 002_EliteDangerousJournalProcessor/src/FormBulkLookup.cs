@@ -385,7 +385,7 @@ namespace EliteDangerousJournalProcessor
                 }
             }
 
-            _log.WriteLog($@"Read {line_no} lines, hashset contains {inputhash.Count} entries", LogLevel.Trace);
+            _log.WriteLog($@"Read {line_no} lines, hashset contains {inputhash.Count} entries", LogLevel.Debug);
         }
 
         private void FormBulkLookup_FormClosing(object sender, FormClosingEventArgs e)

@@ -280,7 +280,7 @@ namespace EliteDangerousJournalProcessor
                         }
                     }
                 }
-                catch (Exception ex) { vclog.WriteLog("[EXCEPTION] " + ex.Message, LogLevel.CRITICAL); }
+                catch (Exception ex) { vclog.WriteLog("[EXCEPTION] " + ex.Message, LogLevel.Error); }
             }
             else
                 log.WriteLog("Skipping new versin check");
@@ -375,14 +375,14 @@ namespace EliteDangerousJournalProcessor
             // The core button is disabled only while stopping. Its text follows the status, and
             // "Unknown Status" covers any value not listed.
             _UpdateCoreButton(coreStatus != Core.CoreStatus.isStopping,
-                coreStatus == Core.CoreStatus.isInitial ? "Read Commanders" :
+                coreStatus == Core.CoreStatus.ReadCommanders ? "Read Commanders" :
                 (coreStatus == Core.CoreStatus.isProcessing || coreStatus == Core.CoreStatus.isProcessingAndUpToDate) ? "Stop Processing" :
                 coreStatus == Core.CoreStatus.isStopping ? "Stopping..." :
                 coreStatus == Core.CoreStatus.isStopped ? "Start Processing" :
                 "Unknown Status");
             // Config is allowed only while stopped or initial, because reloading it disposes and
             // recreates the core.
-            _UpdateButton(btnConfig, coreStatus == Core.CoreStatus.isStopped || coreStatus == Core.CoreStatus.isInitial);
+            _UpdateButton(btnConfig, coreStatus == Core.CoreStatus.isStopped || coreStatus == Core.CoreStatus.ReadCommanders);
             // Every tool group requires processing that is caught up with the journals. Any other
             // status disables them all.
             _UpdateGroup(gboxBoxelTools, coreStatus == Core.CoreStatus.isProcessingAndUpToDate);
@@ -437,7 +437,7 @@ namespace EliteDangerousJournalProcessor
             Settings.Default.LocationResetCount = 0;
             // This branches on the cached coreStatus, which UpdateCoreButton keeps in step with
             // the core.
-            if (coreStatus == Core.CoreStatus.isInitial)
+            if (coreStatus == Core.CoreStatus.ReadCommanders)
             {
                 // Both buttons are disabled while commanders are read. UpdateCoreButton then
                 // re-enables them according to the new status.
@@ -544,7 +544,7 @@ namespace EliteDangerousJournalProcessor
                 var results = await edjp.APIGetELWRarityData();
                 if (edjp.HasError)
                 {
-                    log.WriteLog("An error occurred talking to API: " + edjp.ErrorMessage, LogLevel.CRITICAL);
+                    log.WriteLog("An error occurred talking to API: " + edjp.ErrorMessage, LogLevel.Error);
                     MessageBox.Show("An error occurred talking to API:\r\n" + edjp.ErrorMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
@@ -556,7 +556,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 catch (Exception ex)
                 {
-                    log.WriteLog("An error occurred : " + ex.Message, LogLevel.CRITICAL);
+                    log.WriteLog("An error occurred : " + ex.Message, LogLevel.Error);
                     MessageBox.Show("An error occurred : \r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
@@ -648,7 +648,7 @@ namespace EliteDangerousJournalProcessor
         private void btnCopySystem_Click(object sender, EventArgs e)
         {
             core.ClipboardHandler.SetText(txtSystem.Text);
-            core.AddMessage("Clipboard set to " + txtSystem.Text, QueuePosition.top, true);
+            core.AddMessage("Clipboard set to " + txtSystem.Text, QueuePosition.BottomLeft, true);
         }
 
         private void btnCopySystemNoN2_Click(object sender, EventArgs e)
@@ -657,7 +657,7 @@ namespace EliteDangerousJournalProcessor
             // The clipboard is set even with an empty name, but the message is added only for a
             // non-empty one.
             if (!string.IsNullOrEmpty(_systemNoN2))
-                core.AddMessage("Clipboard set to " + _systemNoN2, QueuePosition.top, true);
+                core.AddMessage("Clipboard set to " + _systemNoN2, QueuePosition.BottomLeft, true);
         }
 
         private void btnStopRouting_Click(object sender, EventArgs e)
@@ -673,7 +673,7 @@ namespace EliteDangerousJournalProcessor
             if (system != string.Empty)
             {
                 core.ClipboardHandler.SetText(system);
-                core.AddMessage("Clipboard set to " + system, QueuePosition.top, true);
+                core.AddMessage("Clipboard set to " + system, QueuePosition.BottomLeft, true);
             }
         }
 
@@ -750,7 +750,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception e1)
             {
-                log.WriteLog("Link click gave error: " + e1.Message, LogLevel.WARNING);
+                log.WriteLog("Link click gave error: " + e1.Message, LogLevel.Warning);
                 MessageBox.Show("Unable to open link", "Error");
             }
         }
@@ -821,7 +821,7 @@ namespace EliteDangerousJournalProcessor
             if (!string.IsNullOrEmpty(system))
             {
                 core.ClipboardHandler.SetText(system);
-                core.AddMessage("Clipboard set to " + system, QueuePosition.top, true);
+                core.AddMessage("Clipboard set to " + system, QueuePosition.BottomLeft, true);
             }
         }
 
@@ -846,7 +846,7 @@ namespace EliteDangerousJournalProcessor
                 foreach (var sys in systemlist)
                     systems += sys + "\r\n";
                 core.ClipboardHandler.SetText(systems);
-                core.AddMessage($"{systemlist.Count} systems copied to clipboard", QueuePosition.top, true);
+                core.AddMessage($"{systemlist.Count} systems copied to clipboard", QueuePosition.BottomLeft, true);
             }
         }
 
@@ -864,7 +864,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception e1)
             {
-                log.WriteLog("Link click gave error: " + e1.Message, LogLevel.WARNING);
+                log.WriteLog("Link click gave error: " + e1.Message, LogLevel.Warning);
                 MessageBox.Show("Unable to open link", "Error");
             }
         }

@@ -114,7 +114,7 @@ namespace EliteDangerousJournalProcessor
             SeenLast seenLast = new SeenLast();
             // The current system is read from seenlast.json each time the button is pressed.
             seenLast.Initialise(Path.Combine(Globals.DataLocation, "seenlast.json"), _log, _version);
-            _log.WriteLog("SeenLast initialised", LogLevel.TRACE);
+            _log.WriteLog("SeenLast initialised", LogLevel.Debug);
 
             setButtonStatus(false);
             await CheckSystem(seenLast.StarSystem);
@@ -182,7 +182,7 @@ namespace EliteDangerousJournalProcessor
                         // A missing lookup stops the whole check, and rows already added for
                         // earlier ELWs in this system stay in the grid.
                         MessageBox.Show("Failed to find parent lookup: " + parent);
-                        _log.WriteLog("Failed to find parent lookup: " + parent, LogLevel.CRITICAL);
+                        _log.WriteLog("Failed to find parent lookup: " + parent, LogLevel.Error);
                         return;
                     }
                 }
@@ -209,7 +209,7 @@ namespace EliteDangerousJournalProcessor
                     else
                     {
                         MessageBox.Show("Failed to find main star lookup: " + mainStarType);
-                        _log.WriteLog("Failed to find main star lookup: " + mainStarType, LogLevel.CRITICAL);
+                        _log.WriteLog("Failed to find main star lookup: " + mainStarType, LogLevel.Error);
                         return;
                     }
                 }
@@ -242,7 +242,7 @@ namespace EliteDangerousJournalProcessor
                     rawscore *= val;
                     debug += $"{(debug == "" ? "" : ", ")}{k}:{elwdetails[k]} [{val}]";
                 }
-                _log.WriteLog(debug, LogLevel.TRACE);
+                _log.WriteLog(debug, LogLevel.Debug);
 
                 // Debug log
                 toolTip += $"{(toolTip == "" ? "" : "\r\n")}{system.Name} {elw} scored {rawscore}";

@@ -296,7 +296,7 @@ namespace EliteDangerousJournalProcessor
             {
                 MessageBox.Show("An error occurred: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 _log.WriteLog("Error: " + ex.Message, LogLevel.Error);
-                _log.WriteLog(ex.StackTrace ?? "", LogLevel.Information);
+                _log.WriteLog(ex.StackTrace ?? "", LogLevel.Info);
             }
         }
 

@@ -88,7 +88,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 else
                 {
-                    _log.WriteLog($"[GetCarrierLocations] hit cache {theAffiliation}", EDJPLib.LogLevel.INFO);
+                    _log.WriteLog($"[GetCarrierLocations] hit cache {theAffiliation}", EDJPLib.LogLevel.Info);
                     try
                     {
                         EDAstroCarrierLocations edastrocache = JsonSerializer.Deserialize<EDAstroCarrierLocations>(File.ReadAllText(theFilename));
@@ -96,7 +96,7 @@ namespace EliteDangerousJournalProcessor
                     }
                     catch (Exception ex)
                     {
-                        _log.WriteLog($"[GetCarrierLocations] {theAffiliation} error occured: {ex.Message}", EDJPLib.LogLevel.ERROR);
+                        _log.WriteLog($"[GetCarrierLocations] {theAffiliation} error occured: {ex.Message}", EDJPLib.LogLevel.Error);
                         // An unreadable cache leaves ret empty and falls through to the fetch
                         // below.
                         forceRefresh = true; // refetch from EDAstro
@@ -108,7 +108,7 @@ namespace EliteDangerousJournalProcessor
             if (forceRefresh || !File.Exists(theFilename))
             {
                 // refetch from edastro, saving to cache
-                _log.WriteLog($"[GetCarrierLocations] missed cache {theAffiliation}", EDJPLib.LogLevel.INFO);
+                _log.WriteLog($"[GetCarrierLocations] missed cache {theAffiliation}", EDJPLib.LogLevel.Info);
                 try
                 {
                     EDAstroCarrierLocations edastrocarriers = await edastro.APIGetCarrierLocations(theAffiliation);
@@ -120,7 +120,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 catch (Exception ex)
                 {
-                    _log.WriteLog($"[GetCarrierLocations] {theAffiliation} error occured: {ex.Message}", EDJPLib.LogLevel.ERROR);
+                    _log.WriteLog($"[GetCarrierLocations] {theAffiliation} error occured: {ex.Message}", EDJPLib.LogLevel.Error);
                 }
             }
             return ret;
@@ -218,8 +218,8 @@ namespace EliteDangerousJournalProcessor
             catch (Exception ex)
             {
                 this.Cursor = Cursors.Default;
-                _log.WriteLog($"Error occurred: " + ex.Message, EDJPLib.LogLevel.ERROR);
-                _log.WriteLog(ex.StackTrace ?? "", EDJPLib.LogLevel.INFO);
+                _log.WriteLog($"Error occurred: " + ex.Message, EDJPLib.LogLevel.Error);
+                _log.WriteLog(ex.StackTrace ?? "", EDJPLib.LogLevel.Info);
                 MessageBox.Show("An error occurred " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Close();
             }

@@ -171,7 +171,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception ex)
             {
-                _log.WriteLog($"Link click gave error: {ex.Message}", LogLevel.ERROR);
+                _log.WriteLog($"Link click gave error: {ex.Message}", LogLevel.Error);
                 MessageBox.Show("Unable to open link that was clicked.", "Error");
             }
         }
@@ -197,7 +197,7 @@ namespace EliteDangerousJournalProcessor
             {
                 // Reached for blank, non-numeric, zero or negative range. Parsing follows the
                 // current culture, so the decimal separator depends on the locale.
-                _log.WriteLog("Invalid JumpRange " + txtJumpRange.Text.Trim(), LogLevel.WARNING);
+                _log.WriteLog("Invalid JumpRange " + txtJumpRange.Text.Trim(), LogLevel.Warning);
                 MessageBox.Show("Please enter a valid jump range", "Invalid Jump Range", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 btnGenerateAndSave.Enabled = true;
                 return;
@@ -213,7 +213,7 @@ namespace EliteDangerousJournalProcessor
             {
                 // Reached for any value outside 40 < e <= 100. 40 and 100.5 land here; 40.5 and
                 // 100 do not.
-                _log.WriteLog("Invalid JumpRange " + txtEfficiency.Text.Trim(), LogLevel.WARNING);
+                _log.WriteLog("Invalid JumpRange " + txtEfficiency.Text.Trim(), LogLevel.Warning);
                 MessageBox.Show("Please enter a valid efficiency - it should be between 40 and 100", "Invalid Efficiency", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 btnGenerateAndSave.Enabled = true;
                 return;
@@ -225,7 +225,7 @@ namespace EliteDangerousJournalProcessor
                 StartSystem = cboxStart.Text.Trim();
                 if (StartSystem == "")
                 {
-                    _log.WriteLog("Start system cannot be blank", LogLevel.WARNING);
+                    _log.WriteLog("Start system cannot be blank", LogLevel.Warning);
                     MessageBox.Show("Start system cannot be blank", "Invalid Start System", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     btnGenerateAndSave.Enabled = true;
                     return;
@@ -233,7 +233,7 @@ namespace EliteDangerousJournalProcessor
 
                 if (!await spansh.CheckSystemValid(StartSystem))
                 {
-                    _log.WriteLog("Cannot find start system " + StartSystem, LogLevel.WARNING);
+                    _log.WriteLog("Cannot find start system " + StartSystem, LogLevel.Warning);
                     MessageBox.Show("Cannot find start system", "Not Found", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     btnGenerateAndSave.Enabled = true;
                     return;
@@ -255,7 +255,7 @@ namespace EliteDangerousJournalProcessor
                         // by throwing, so the flag is checked after every call.
                         if (spansh.HasError)
                         {
-                            _log.WriteLog($"Error doing lookup for {X},{Y},{Z}: {spansh.ErrorMessage}", LogLevel.ERROR);
+                            _log.WriteLog($"Error doing lookup for {X},{Y},{Z}: {spansh.ErrorMessage}", LogLevel.Error);
                             MessageBox.Show($"Error doing lookup for {X},{Y},{Z}: {spansh.ErrorMessage}", "Lookup failed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             btnGenerateAndSave.Enabled = true;
                             return;
@@ -266,7 +266,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 catch (Exception ex)
                 {
-                    _log.WriteLog("An error occurred " + ex.Message, LogLevel.CRITICAL);
+                    _log.WriteLog("An error occurred " + ex.Message, LogLevel.Error);
                     MessageBox.Show("An error occurred " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     btnGenerateAndSave.Enabled = true;
                     return;
@@ -280,7 +280,7 @@ namespace EliteDangerousJournalProcessor
                 EndSystem = cboxEnd.Text.Trim();
                 if (EndSystem == "")
                 {
-                    _log.WriteLog("End system cannot be blank", LogLevel.WARNING);
+                    _log.WriteLog("End system cannot be blank", LogLevel.Warning);
                     MessageBox.Show("End system cannot be blank", "Invalid End System", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     btnGenerateAndSave.Enabled = true;
                     return;
@@ -288,7 +288,7 @@ namespace EliteDangerousJournalProcessor
 
                 if (!await spansh.CheckSystemValid(EndSystem))
                 {
-                    _log.WriteLog("Cannot find end system " + EndSystem, LogLevel.WARNING);
+                    _log.WriteLog("Cannot find end system " + EndSystem, LogLevel.Warning);
                     MessageBox.Show("Cannot find end system", "Not Found", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     btnGenerateAndSave.Enabled = true;
                     return;
@@ -306,7 +306,7 @@ namespace EliteDangerousJournalProcessor
                         SpanshSystem found = await spansh.FindNearestSystem(position);
                         if (spansh.HasError)
                         {
-                            _log.WriteLog($"Error doing lookup for {X},{Y},{Z}: {spansh.ErrorMessage}", LogLevel.ERROR);
+                            _log.WriteLog($"Error doing lookup for {X},{Y},{Z}: {spansh.ErrorMessage}", LogLevel.Error);
                             MessageBox.Show($"Error doing lookup for {X},{Y},{Z}: {spansh.ErrorMessage}", "Lookup failed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             btnGenerateAndSave.Enabled = true;
                             return;
@@ -317,7 +317,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 catch (Exception ex)
                 {
-                    _log.WriteLog("An error occurred " + ex.Message, LogLevel.CRITICAL);
+                    _log.WriteLog("An error occurred " + ex.Message, LogLevel.Error);
                     MessageBox.Show("An error occurred " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     btnGenerateAndSave.Enabled = true;
                     return;
@@ -328,7 +328,7 @@ namespace EliteDangerousJournalProcessor
             // Basic sanity check - anything could happen above in user input handling...
             if (StartSystem == "" || StartSystem == "undef" || EndSystem == "" || EndSystem == "undef")
             {
-                _log.WriteLog("Start or End system not valid", LogLevel.ERROR);
+                _log.WriteLog("Start or End system not valid", LogLevel.Error);
                 MessageBox.Show("Start or End system not valid", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 btnGenerateAndSave.Enabled = true;
                 return;
@@ -343,7 +343,7 @@ namespace EliteDangerousJournalProcessor
             string jobId = await spansh.GetRouteJob(StartSystem, EndSystem, JumpRange, Efficiency, OverchargeSupercharge);
             if (spansh.HasError)
             {
-                _log.WriteLog("An error occurred " + spansh.ErrorMessage, LogLevel.CRITICAL);
+                _log.WriteLog("An error occurred " + spansh.ErrorMessage, LogLevel.Error);
                 MessageBox.Show("An error occurred " + spansh.ErrorMessage + ":\r\n", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 btnGenerateAndSave.Enabled = true;
                 return;
@@ -352,7 +352,7 @@ namespace EliteDangerousJournalProcessor
             // An empty id without HasError set is still unusable, because FetchRoute needs it.
             if (jobId == "")
             {
-                _log.WriteLog("An error occurred: spansh job id empty", LogLevel.CRITICAL);
+                _log.WriteLog("An error occurred: spansh job id empty", LogLevel.Error);
                 MessageBox.Show("An error occurred: spansh job id empty", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 btnGenerateAndSave.Enabled = true;
                 return;
@@ -362,7 +362,7 @@ namespace EliteDangerousJournalProcessor
             SpanshRoute route = await spansh.FetchRoute(jobId);
             if (spansh.HasError)
             {
-                _log.WriteLog("An error occurred reading route " + spansh.ErrorMessage, LogLevel.CRITICAL);
+                _log.WriteLog("An error occurred reading route " + spansh.ErrorMessage, LogLevel.Error);
                 MessageBox.Show("An error occurred reading route:\r\n " + spansh.ErrorMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 btnGenerateAndSave.Enabled = true;
                 return;
@@ -370,7 +370,7 @@ namespace EliteDangerousJournalProcessor
 
             if (route == null || route.SystemJumps == null || route.SystemJumps.Count == 0)
             {
-                _log.WriteLog("An error occurred: spansh route empty", LogLevel.CRITICAL);
+                _log.WriteLog("An error occurred: spansh route empty", LogLevel.Error);
                 MessageBox.Show("An error occurred:\r\n spansh route empty", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 btnGenerateAndSave.Enabled = true;
                 return;
@@ -411,7 +411,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception ex)
             {
-                _log.WriteLog("Error writing " + txtFilename.Text.Trim() + ": " + ex.Message, LogLevel.CRITICAL);
+                _log.WriteLog("Error writing " + txtFilename.Text.Trim() + ": " + ex.Message, LogLevel.Error);
                 MessageBox.Show("An error occured writing " + txtFilename.Text.Trim() + ": " + ex.Message, "File Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 btnGenerateAndSave.Enabled = true;
             }

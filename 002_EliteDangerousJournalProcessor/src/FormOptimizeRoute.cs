@@ -182,7 +182,7 @@ namespace EliteDangerousJournalProcessor
         {
             _log.WriteLog($"Called with {cboxStartSystem.SelectedIndex},{cboxEndSystem.SelectedIndex}," +
                           $"{cboxEndSystem.Items.Count},{chkFSDRange.Checked},{txtJumpRange.Text}," +
-                          $"{cboxDensity.SelectedIndex}", LogLevel.Trivia);
+                          $"{cboxDensity.SelectedIndex}", LogLevel.Debug);
             
             // Choosing the trailing "It doesn't matter" entry is passed as an end index of -1. Any
             // other choice is passed as a waypoint index.

@@ -90,7 +90,7 @@ namespace EliteDangerousJournalProcessor
                 {
                     string ms = (helper.HasError ? helper.ErrorMessage : "An error occurred during lookup or system doesn't exist");
                     MessageBox.Show(ms, "Lookup failed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    _log!.WriteLog(ms, LogLevel.Normal);
+                    _log!.WriteLog(ms, LogLevel.Info);
                 }
                 else
                 {

@@ -292,7 +292,7 @@ namespace EliteDangerousJournalProcessor
             {
                 // Only the file name of the journal path is kept, and it is looked up in the
                 // configured input folder.
-                String inputFilename = System.IO.Path.Combine(inputFolder, System.IO.Path.GetFileName(screenshot.Filename));
+                String inputFilename = System.IO.Path.Combine(inputFolder, System.IO.Path.GetFileName(screenshot.Filename.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
                 _log.WriteLog("Input file " + inputFilename, LogLevel.Debug);
 
                 if (System.IO.File.Exists(inputFilename))
@@ -337,9 +337,11 @@ namespace EliteDangerousJournalProcessor
         /// </summary>
         private float getScalingFactor()
         {
-            var hdc = Graphics.FromHwnd(IntPtr.Zero).GetHdc();
+            using var screen = Graphics.FromHwnd(IntPtr.Zero);
+            var hdc = screen.GetHdc();
             int LogicalScreenHeight = GetDeviceCaps(hdc, (int)DeviceCap.VERTRES);
             int PhysicalScreenHeight = GetDeviceCaps(hdc, (int)DeviceCap.DESKTOPVERTRES);
+            screen.ReleaseHdc(hdc);
             return (float)PhysicalScreenHeight / (float)LogicalScreenHeight;
         }
 
@@ -643,7 +645,7 @@ namespace EliteDangerousJournalProcessor
             }
 
             // Final work
-            String screenshotFilename = System.IO.Path.Combine(inputFolder, System.IO.Path.GetFileName(theScreenshot.Filename));
+            String screenshotFilename = System.IO.Path.Combine(inputFolder, System.IO.Path.GetFileName(theScreenshot.Filename.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
             _log.WriteLog("Input file for enhanced " + screenshotFilename, LogLevel.Debug);
             try
             {

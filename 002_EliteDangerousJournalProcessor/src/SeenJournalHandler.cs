@@ -93,7 +93,7 @@ namespace EliteDangerousJournalProcessor
                     }
                     else
                     {
-                        _core.Log.WriteLog("Failed to get lock on " + _filename + " for reading", LogLevel.Severe);
+                        _core.Log.WriteLog("Failed to get lock on " + _filename + " for reading", LogLevel.Error);
                     }
                 }
                 else
@@ -208,7 +208,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 else
                 {
-                    _core.Log.WriteLog("Failed to get lock on " + _filename + " for writing", LogLevel.Severe);
+                    _core.Log.WriteLog("Failed to get lock on " + _filename + " for writing", LogLevel.Error);
                 }
             }
             catch (Exception ex)

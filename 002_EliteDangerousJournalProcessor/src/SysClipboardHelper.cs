@@ -66,7 +66,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception ex)
             {
-                _log.WriteLog("Error writing " + _filename + ": " + ex.Message, LogLevel.FATAL);
+                _log.WriteLog("Error writing " + _filename + ": " + ex.Message, LogLevel.Fatal);
             }
         }
 
@@ -87,12 +87,12 @@ namespace EliteDangerousJournalProcessor
                         Systems = clip!.Systems!;
                         SysPtr = clip!.SysPtr;
                     }
-                    _log.WriteLog($"SysClipboardHelper Initialised: Ptr={SysPtr} Count={Systems.Count}", LogLevel.INFO);
+                    _log.WriteLog($"SysClipboardHelper Initialised: Ptr={SysPtr} Count={Systems.Count}", LogLevel.Info);
                 }
             }
             catch (Exception ex)
             {
-                _log.WriteLog("Error reading " + _filename + ": " + ex.Message, LogLevel.FATAL);
+                _log.WriteLog("Error reading " + _filename + ": " + ex.Message, LogLevel.Fatal);
                 // After a failed read, Next never moves the pointer.
                 _active = false;
             }

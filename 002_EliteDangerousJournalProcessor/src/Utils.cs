@@ -67,8 +67,8 @@ namespace EliteDangerousJournalProcessor
             }
             catch ( Exception e)
             {
-                _log.WriteLog("Error saving settings: " + e.Message, LogLevel.WARN);
-                _log.WriteLog(e.StackTrace ?? "", LogLevel.DEBUG);
+                _log.WriteLog("Error saving settings: " + e.Message, LogLevel.Warning);
+                _log.WriteLog(e.StackTrace ?? "", LogLevel.Debug);
             }
         }
         public static Guid cid(UInt64 high, UInt64 low)

@@ -72,7 +72,7 @@ namespace EliteDangerousJournalProcessor
                             count++;
                         }
                     }
-                    _log.WriteLog( $"Read {count} entries", LogLevel.INFO);
+                    _log.WriteLog( $"Read {count} entries", LogLevel.Info);
                 }
                 else
                 {
@@ -90,7 +90,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception ex)
             {
-                _log.WriteLog("An error occurred in ReadBin: " + ex.Message, LogLevel.FATAL);
+                _log.WriteLog("An error occurred in ReadBin: " + ex.Message, LogLevel.Fatal);
                 // Once inactive, Add and WriteBuffer stop, so nothing is appended to a file that
                 // failed to read.
                 _active = false;
@@ -117,7 +117,7 @@ namespace EliteDangerousJournalProcessor
             }
             catch (Exception e)
             {
-                _log.WriteLog("Error appending [Add]: " + e.Message, LogLevel.FATAL);
+                _log.WriteLog("Error appending [Add]: " + e.Message, LogLevel.Fatal);
                 _active = false;
             }
         }
@@ -167,7 +167,7 @@ namespace EliteDangerousJournalProcessor
                 }
                 catch (Exception e)
                 {
-                    _log.WriteLog("Error in WriteBuffer " + _filename + " : " + e.Message, LogLevel.FATAL);
+                    _log.WriteLog("Error in WriteBuffer " + _filename + " : " + e.Message, LogLevel.Fatal);
                     _active = false;
                 }
             }

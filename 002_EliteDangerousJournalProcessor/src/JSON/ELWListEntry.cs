@@ -144,7 +144,7 @@ namespace EliteDangerousJournalProcessor.JSON
 
                     // For an Unknown parent type, ELMParent stays "?" and the shepherd check is
                     // skipped.
-                    if (btParent != BodyType.Unknown) 
+                    if (btParent != BodyType.None) 
                     {
                         if (btParent == BodyType.Planet)
                         {
