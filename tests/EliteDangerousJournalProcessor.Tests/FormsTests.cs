@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text.Json;
 using System.Windows.Forms;
@@ -15,6 +14,7 @@ namespace EliteDangerousJournalProcessor.Tests;
 /// The forms of the main window's Config, Import, Distances, Coords -> Boxel and VSC -> Route
 /// buttons, driven as a user does: typing into their controls and clicking their buttons.
 /// </summary>
+[Collection("services")]
 public class FormsTests
 {
     // Eol Prou RS-T d3-94
@@ -121,7 +121,6 @@ public class FormsTests
     [Fact]
     public void DistancesFromCurrentAndReferenceSystemToANamedSystem()
     {
-        StartServices();
         Core core = NewCore();
         core.CurrentSystem = new SystemController { System = new EDJPSystem { SystemName = "Here", Coords = new Coords(3, 4, 0) } };
         core.SeenLast.ReferenceSystem = "There";
@@ -211,35 +210,5 @@ public class FormsTests
         Assert.Equal(FSDRouteMode.FollowRoute, helper.RouteMode);
         Assert.Equal("Eol Prou RS-T d3-94", helper.GetCurrentDestinationSystem());
         Assert.True(Get<Route>(helper, "_route").ReachedWaypoint("not by name", EOL_PROU));
-    }
-
-    /// <summary>
-    /// Points outside calls at the replacement server of stubs/services: the one EDJP_SERVICES_URL
-    /// names, else one started here for these tests.
-    /// </summary>
-    private static void StartServices()
-    {
-        string? url = Environment.GetEnvironmentVariable("EDJP_SERVICES_URL");
-        if (string.IsNullOrEmpty(url))
-        {
-            string root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "stubs", "services", "server.py")))
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar))!;
-            TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            Process server = Process.Start(new ProcessStartInfo("python3", $"stubs/services/server.py --port {port}") { WorkingDirectory = root, UseShellExecute = false })!;
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
-            url = $"http://127.0.0.1:{port}";
-            Environment.SetEnvironmentVariable("EDJP_SERVICES_URL", url);
-            for (int i = 0; i < 100; i++)
-            {
-                try { using TcpClient c = new TcpClient("127.0.0.1", port); break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-        }
-        // ServicesBase is read once; set it in case it was read before the variable was set.
-        typeof(ExternalHelperBase).GetField(nameof(ExternalHelperBase.ServicesBase))!.SetValue(null, url.TrimEnd('/'));
     }
 }
