@@ -8,6 +8,8 @@ using EliteDangerousJournalProcessor;
 using EliteDangerousJournalProcessor.JSON;
 using ICSharpCode.SharpZipLib.Zip;
 
+using static EliteDangerousJournalProcessor.Tests.UI;
+
 namespace EliteDangerousJournalProcessor.Tests;
 
 /// <summary>
@@ -24,36 +26,9 @@ public class FormsTests
 
     public FormsTests()
     {
-        Globals.DataLocation ??= Dir;
-        Globals.LogLocation ??= Dir;
-        Globals.CacheLocation ??= Dir;
-    }
-
-    private static T Get<T>(object theObject, string theField) =>
-        (T)theObject.GetType().GetField(theField, BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(theObject)!;
-
-    private static void Set(object theObject, string theField, object? theValue) =>
-        theObject.GetType().GetField(theField, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(theObject, theValue);
-
-    private static Control Find(Form theForm, string theName) => theForm.Controls.Find(theName, true).Single();
-
-    /// <summary>
-    /// Calls a private handler as a click does; a message box it opens is closed and its caption
-    /// returned (null when none opened).
-    /// </summary>
-    private static string? Click(Form theForm, string theHandler, object? theSender = null, EventArgs? theArgs = null)
-    {
-        string? caption = null;
-        using var timer = new System.Windows.Forms.Timer { Interval = 100 };
-        timer.Tick += (s, e) =>
-        {
-            foreach (Form f in Application.OpenForms)
-                if (f.Modal) { caption = f.Text; timer.Stop(); f.Close(); return; }
-        };
-        timer.Start();
-        theForm.GetType().GetMethod(theHandler, BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(theForm, new[] { theSender, theArgs ?? EventArgs.Empty });
-        timer.Stop();
-        return caption;
+        Globals.DataLocation = Dir;
+        Globals.LogLocation = Dir;
+        Globals.CacheLocation = Dir;
     }
 
     /// <summary>
@@ -76,7 +51,7 @@ public class FormsTests
         using FormConfig form = new FormConfig(cfg);
         Find(form, "MessageTTL").Text = "7000";
         Find(form, "DecimalSeparatorOverride").Text = ",";
-        ((CheckBox)Find(form, "AcceptLicense")).Checked = true;
+        ((CheckBox)Find(form, "UseInternalClipboard")).Checked = true;
         Click(form, "KeyBox_KeyDown", Find(form, "KeyPresses.IncrementBoxel"), new KeyEventArgs(Keys.Control | Keys.Shift | Keys.K));
 
         // One bad value: nothing is changed, nothing written, the dialog stays.
@@ -96,7 +71,7 @@ public class FormsTests
             Assert.Equal(7000, c.MessageTTL);
             Assert.Equal(60, c.FSSOverlayAlpha);
             Assert.Equal(',', c.DecimalSeparatorOverride);
-            Assert.True(c.AcceptLicense);
+            Assert.True(c.UseInternalClipboard);
             Assert.Equal(ctrlShiftK, c.KeyPresses["IncrementBoxel"]);
             Assert.Equal(Config.GetDefaultKey("SystemCopy"), c.KeyPresses["SystemCopy"]);
             Assert.Null(c.IndentLeftPopup);

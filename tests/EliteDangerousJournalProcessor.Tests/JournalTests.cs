@@ -42,7 +42,7 @@ public class JournalTests
 
         run.Core.SetProcessing(true);
         string visited = Path.Combine(run.Data, "F1234567", "visited.dat");
-        CoreRun.WaitFor(() => run.SeenLast().GetProperty("StarSystemID64").GetUInt64() == 10477373803
+        UI.WaitFor(() => run.SeenLast().GetProperty("StarSystemID64").GetUInt64() == 10477373803
             && new FileInfo(visited).Length == 4 + 2 * 16);
 
         Assert.Equal("Test Cmdr", run.SeenLast().GetProperty("CommanderName").GetString());
@@ -65,7 +65,7 @@ public class JournalTests
             "{\"timestamp\":\"2024-05-01T10:04:00Z\",\"event\":\"Screenshot\",\"Filename\":\"\\\\ED_Pictures\\\\Screenshot_0000.bmp\",\"Width\":64,\"Height\":36,\"System\":\"Sol\"}\n"
             + "{\"timestamp\":\"2024-05-01T10:05:00Z\",\"event\":\"SellExplorationData\",\"Systems\":[\"Test System A\"],\"BaseValue\":1000,\"Bonus\":0}\n");
 
-        CoreRun.WaitFor(() => run.Core.ExplorationValueHandler.GetOutstandingExplorationDataValue() == 0
+        UI.WaitFor(() => run.Core.ExplorationValueHandler.GetOutstandingExplorationDataValue() == 0
             && Directory.GetFiles(run.Output, "*.png").Length == 1 && !File.Exists(bmp));
     }
 
@@ -74,7 +74,7 @@ public class JournalTests
     {
         using var run = new CoreRun();
         run.Core.SetProcessing(true);
-        CoreRun.WaitFor(() => run.Core.IsProcessingAndUpToDate);
+        UI.WaitFor(() => run.Core.IsProcessingAndUpToDate);
         // Several beats with no commander known: the current system is saved, hotkeys are polled.
         Thread.Sleep(500);
 
@@ -83,7 +83,7 @@ public class JournalTests
         File.WriteAllLines(written, MainJournal.Take(4));
         File.Move(written, Path.Combine(run.Journals, "Journal.2024-05-01T100000.01.log"));
 
-        CoreRun.WaitFor(() => run.SeenLast().GetProperty("StarSystem").GetString() == "Test System A");
+        UI.WaitFor(() => run.SeenLast().GetProperty("StarSystem").GetString() == "Test System A");
     }
 
     [Fact]
@@ -98,14 +98,14 @@ public class JournalTests
             ("ctrl+shift+bracketright", ctrlShiftBracket, ctrlBracket), ("ctrl+bracketright", ctrlBracket, ctrlShiftBracket) })
         {
             using var hold = Process.Start(new ProcessStartInfo("xdotool", $"keydown {keys} sleep 1 keyup {keys}") { UseShellExecute = false })!;
-            CoreRun.WaitFor(() => fires.HasModifier);
+            UI.WaitFor(() => fires.HasModifier);
             Thread.Sleep(100);
             Assert.Equal(keys.Contains("shift"), KeyPressHandler.ShiftPressed);
             Assert.False(other.JustPressed());
             Assert.True(fires.JustPressed());
             Assert.False(fires.JustPressed());
             hold.WaitForExit();
-            CoreRun.WaitFor(() => !fires.HasModifier && !fires.JustPressed());
+            UI.WaitFor(() => !fires.HasModifier && !fires.JustPressed());
         }
     }
 
@@ -145,24 +145,6 @@ public class JournalTests
         }
 
         public JsonElement SeenLast() => JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "seenlast.json"))).RootElement;
-
-        public static void WaitFor(Func<bool> theCondition)
-        {
-            var clock = Stopwatch.StartNew();
-            while (true)
-            {
-                try
-                {
-                    if (theCondition()) return;
-                }
-                catch (Exception)
-                {
-                    // A file not written yet, or being replaced: look again.
-                }
-                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "timed out");
-                Thread.Sleep(50);
-            }
-        }
 
         public void Dispose()
         {
