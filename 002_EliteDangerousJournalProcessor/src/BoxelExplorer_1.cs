@@ -688,7 +688,7 @@ namespace EliteDangerousJournalProcessor
         /// </summary>
         public void CopySystemsToClipboard(List<string> prefixes, string successMessage)
         {
-            string current = Clipboard.GetText();
+            string current = ch.GetText();
             if (current == null)
             {
                 current = "";

@@ -24,6 +24,11 @@ namespace EliteDangerousJournalProcessor
 
         public string InternalClipboard { get; set; }
 
+        /// <summary>
+        /// The text held where SetText sends it: the in-memory string or the Windows clipboard.
+        /// </summary>
+        public string GetText() => _internal ? InternalClipboard : System.Windows.Forms.Clipboard.GetText();
+
         public bool SetText(string theText)
         {
             bool b = false;
