@@ -53,7 +53,8 @@ public sealed class MainWindow : IDisposable
         if (Core.GetStatus() == Core.CoreStatus.ReadCommanders)
             UI.Click(Form, "btnCore");
         UI.Click(Form, "btnCore");
-        UI.WaitFor(() => Core.IsProcessingAndUpToDate && UI.Find(Form, "gboxRouteHelper").Enabled);
+        // The core's thread enables the tool groups one by one; the System Clipboard group is the last.
+        UI.WaitFor(() => Core.IsProcessingAndUpToDate && UI.Find(Form, "gboxSysClipboard").Enabled);
         return this;
     }
 
