@@ -53,7 +53,8 @@ public sealed class MainWindow : IDisposable
         if (Core.GetStatus() == Core.CoreStatus.ReadCommanders)
             UI.Click(Form, "btnCore");
         UI.Click(Form, "btnCore");
-        UI.WaitFor(() => Core.IsProcessingAndUpToDate && UI.Find(Form, "gboxRouteHelper").Enabled);
+        // gboxSysClipboard is the last group UpdateCoreButton enables (one Invoke each from the core's thread).
+        UI.WaitFor(() => Core.IsProcessingAndUpToDate && UI.Find(Form, "gboxSysClipboard").Enabled);
         return this;
     }
 
@@ -87,12 +88,19 @@ public static class UI
     public static Control Find(Form theForm, string theName) => theForm.Controls.Find(theName, true).Single();
 
     /// <summary>
-    /// Clicks the named button, or calls the named private handler when it is not a control;
-    /// a modal window opened meanwhile (a message box) is closed and its caption returned.
+    /// The text of the last message box a click closed.
     /// </summary>
-    public static string? Click(Form theForm, string theName, object? theSender = null, EventArgs? theArgs = null)
+    public static string? Message;
+
+    /// <summary>
+    /// Clicks the named button, or calls the named private handler when it is not a control;
+    /// each modal window opened meanwhile (a message box) is closed, or answered with theAnswer,
+    /// and the caption of the last one returned.
+    /// </summary>
+    public static string? Click(Form theForm, string theName, object? theSender = null, EventArgs? theArgs = null, DialogResult theAnswer = DialogResult.None)
     {
         string? text = null;
+        Message = null;
         using var timer = new System.Windows.Forms.Timer { Interval = 100 };
         timer.Tick += (s, e) =>
         {
@@ -100,8 +108,11 @@ public static class UI
                 if (f.Modal)
                 {
                     text = f.Text;
-                    timer.Stop();
-                    f.Close();
+                    Message = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(f) as string;
+                    if (theAnswer == DialogResult.None)
+                        f.Close();
+                    else
+                        f.DialogResult = theAnswer;
                     return;
                 }
         };
