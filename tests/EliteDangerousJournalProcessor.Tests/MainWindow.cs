@@ -53,7 +53,8 @@ public sealed class MainWindow : IDisposable
         if (Core.GetStatus() == Core.CoreStatus.ReadCommanders)
             UI.Click(Form, "btnCore");
         UI.Click(Form, "btnCore");
-        UI.WaitFor(() => Core.IsProcessingAndUpToDate && UI.Find(Form, "gboxRouteHelper").Enabled);
+        // The groups are enabled one by one from the core's thread; gboxSysClipboard is the last.
+        UI.WaitFor(() => Core.IsProcessingAndUpToDate && UI.Find(Form, "gboxSysClipboard").Enabled);
         return this;
     }
 
@@ -114,6 +115,31 @@ public static class UI
         Pump();
         timer.Stop();
         return text;
+    }
+
+    /// <summary>
+    /// Clicks the named button and waits for the modal window (a message box, a dialog) it opens,
+    /// at once or after an await: theLook sees it, the button of theAnswer's text answers it (else
+    /// it is closed), and its caption is returned.
+    /// </summary>
+    public static string Modal(Form theForm, string theButton, string? theAnswer = null, Action<Form>? theLook = null)
+    {
+        string? text = null;
+        using var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            Form? f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
+            if (f == null) return;
+            timer.Stop();
+            theLook?.Invoke(f);
+            text = f.Text;
+            Button? answer = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == theAnswer);
+            if (answer != null) answer.PerformClick(); else f.Close();
+        };
+        timer.Start();
+        ((Button)Find(theForm, theButton)).PerformClick();
+        WaitFor(() => text != null);
+        return text!;
     }
 
     /// <summary>
