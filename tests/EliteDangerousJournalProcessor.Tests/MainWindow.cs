@@ -94,10 +94,12 @@ public static class UI
 
     /// <summary>
     /// Clicks the named button, or calls the named private handler when it is not a control;
-    /// each modal window opened meanwhile (a message box) is closed, or answered with theAnswer,
-    /// and the caption of the last one returned.
+    /// each modal window opened meanwhile (a message box) is shown to theLook, then closed, or
+    /// answered with theAnswer, and the caption of the last one returned. With theWait, it waits
+    /// for one to open.
     /// </summary>
-    public static string? Click(Form theForm, string theName, object? theSender = null, EventArgs? theArgs = null, DialogResult theAnswer = DialogResult.None)
+    public static string? Click(Form theForm, string theName, object? theSender = null, EventArgs? theArgs = null,
+        DialogResult theAnswer = DialogResult.None, Action<Form>? theLook = null, bool theWait = false)
     {
         string? text = null;
         Message = null;
@@ -107,6 +109,7 @@ public static class UI
             foreach (Form f in Application.OpenForms)
                 if (f.Modal)
                 {
+                    theLook?.Invoke(f);
                     text = f.Text;
                     Message = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(f) as string;
                     if (theAnswer == DialogResult.None)
@@ -122,10 +125,21 @@ public static class UI
             button.PerformClick();
         else
             theForm.GetType().GetMethod(theName, BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(theForm, new[] { theSender, theArgs ?? EventArgs.Empty });
-        Pump();
+        if (theWait)
+            WaitFor(() => text != null);
+        else
+            Pump();
         timer.Stop();
         return text;
     }
+
+    /// <summary>
+    /// Clicks the named button and waits for the modal window (a message box, a dialog) it opens,
+    /// at once or after an await: theLook sees it, theAnswer answers it (else it is closed), and its
+    /// caption is returned.
+    /// </summary>
+    public static string Modal(Form theForm, string theButton, DialogResult theAnswer = DialogResult.None, Action<Form>? theLook = null) =>
+        Click(theForm, theButton, null, null, theAnswer, theLook, true)!;
 
     /// <summary>
     /// The window of the given type the last click opened.
