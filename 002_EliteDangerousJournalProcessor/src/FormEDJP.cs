@@ -636,8 +636,9 @@ namespace EliteDangerousJournalProcessor
         {
             _UpdateText(txtCmdr, theCMDR);
             _UpdateText(txtSystem, theSys);
-            // Stored as given, even if empty, unlike the text boxes, which ignore empty text.
-            _systemNoN2 = theSystemNoN2;
+            // Empty text means unchanged, as for the text boxes: the last name is kept.
+            if (!string.IsNullOrEmpty(theSystemNoN2))
+                _systemNoN2 = theSystemNoN2;
             _UpdateText(txtMode, theRoutingMode);
             _UpdateText(txtShipName, theShip);
             // An ID64 of 0 is treated as no system, so the explorer is left alone.

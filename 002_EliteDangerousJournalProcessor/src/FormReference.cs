@@ -112,6 +112,7 @@ namespace EliteDangerousJournalProcessor
             if ((txtSysName.Text.Trim() == "") || (txtXC.Text.Trim() == "") || (txtYC.Text.Trim() == "") || (txtZC.Text.Trim() == "") || (rbtnNoReference.Checked))
             {
                 core!.SeenLast.ReferenceSystem = "";
+                await core.SeenLast.SaveJSON();
                 if (!rbtnNoReference.Checked)
                 {
                     MessageBox.Show("Details missing, disabling Reference System", "Missing details", MessageBoxButtons.OK, MessageBoxIcon.Warning);

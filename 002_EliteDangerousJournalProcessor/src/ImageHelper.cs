@@ -140,7 +140,7 @@ namespace EliteDangerousJournalProcessor
                 var edsm = core.SectorName;
 
                 String sectorName = edsm.FormatSectorName(edsm.GetSectorName(id64.Sector));
-                filenamePart = ExpandFilename(filenameFormat, screenshot, core.SeenLast.CommanderName, sectorName, core.SeenLast.ShipType, core.SeenLast.ShipName, core.SeenLast.ShipID, fmtDateTime);
+                filenamePart = ExpandFilename(filenameFormat, screenshot, core.SeenLast.CommanderName, sectorName, core.SeenLast.ShipType, core.SeenLast.ShipName, core.SeenLast.ShipID, fmtDateTime).Replace('\\', System.IO.Path.DirectorySeparatorChar);
                 filenamePart += isEnhanced ? "_Enhanced" : isOverlay ? "_Overlay" : "";
                 outputFilename = System.IO.Path.Combine(outputFolder, filenamePart + ".png");
 

@@ -205,7 +205,7 @@ namespace EliteDangerousJournalProcessor
 
         private async Task LookupTargetInEDSM(JournalFSDTarget theTarget)
         {
-            EDSMHelperSystemStatus status = await _edsmHelper.IsSystemComplete(theTarget.SystemAddress, _cfg.CheckSelectedSystemInEDSMAdvanced);
+            EDSMHelperSystemStatus status = await _edsmHelper.IsSystemComplete(theTarget.SystemAddress, true);
             if (_edsmHelper.HasError)
             {
                 _log.WriteLog("EDSM lookup of " + theTarget.Name + " failed: " + _edsmHelper.ErrorMessage, LogLevel.Warning);
@@ -213,6 +213,7 @@ namespace EliteDangerousJournalProcessor
                 return;
             }
             _lastEDSMSystemMessage = status.SystemStatus == EDSMSystemStatus.NotFound ? $"{theTarget.Name} is not in EDSM"
+                : !_cfg.CheckSelectedSystemInEDSMAdvanced ? $"{theTarget.Name} is in EDSM"
                 : status.SystemStatus == EDSMSystemStatus.Complete ? $"{theTarget.Name} is complete in EDSM"
                 : $"{theTarget.Name} is in EDSM ({status.SystemStatus})";
         }

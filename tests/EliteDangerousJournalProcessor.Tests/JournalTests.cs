@@ -12,6 +12,7 @@ namespace EliteDangerousJournalProcessor.Tests;
 /// under a temp base, Core initialised with the main window as its parent, processing started,
 /// the heartbeat left to catch up and then follow the newest journal.
 /// </summary>
+[Collection("services")]
 public class JournalTests
 {
     static readonly string[] MainJournal =
@@ -65,8 +66,27 @@ public class JournalTests
             "{\"timestamp\":\"2024-05-01T10:04:00Z\",\"event\":\"Screenshot\",\"Filename\":\"\\\\ED_Pictures\\\\Screenshot_0000.bmp\",\"Width\":64,\"Height\":36,\"System\":\"Sol\"}\n"
             + "{\"timestamp\":\"2024-05-01T10:05:00Z\",\"event\":\"SellExplorationData\",\"Systems\":[\"Test System A\"],\"BaseValue\":1000,\"Bonus\":0}\n");
 
+        // The name format's backslash names a subfolder.
         UI.WaitFor(() => run.Core.ExplorationValueHandler.GetOutstandingExplorationDataValue() == 0
-            && Directory.GetFiles(run.Output, "*.png").Length == 1 && !File.Exists(bmp));
+            && File.Exists(Path.Combine(run.Output, "Test Cmdr", "Sol.png")) && !File.Exists(bmp));
+    }
+
+    [Fact]
+    public void TargetedSystem_IsLookedUpInEDSM_AndToldWhenTheFSDCharges()
+    {
+        using var run = new CoreRun();
+        string journal = Path.Combine(run.Journals, "Journal.2024-05-01T100000.01.log");
+        File.WriteAllLines(journal, MainJournal.Take(4));
+        run.Core.SetProcessing(true);
+        UI.WaitFor(() => run.Core.IsProcessingAndUpToDate);
+
+        File.AppendAllText(journal, "{\"timestamp\":\"2024-05-01T10:02:00Z\",\"event\":\"FSDTarget\",\"Name\":\"Eol Prou RS-T d3-1\",\"SystemAddress\":42840428835,\"StarClass\":\"M\"}\n");
+        // The heartbeat that reads the line saves the journal's size after the lookup.
+        UI.WaitFor(() => run.SeenLast().GetProperty("Journal").GetProperty("Filesize").GetInt64() == new FileInfo(journal).Length);
+        File.WriteAllText(Path.Combine(run.Journals, "Status.json"), "{\"timestamp\":\"2024-05-01T10:02:05Z\",\"event\":\"Status\",\"Flags\":131072}");
+
+        UI.WaitFor(() => run.Core.TextHistory.Contains("EDSM"));
+        Assert.EndsWith("Eol Prou RS-T d3-1 is in EDSM", run.Core.TextHistory);
     }
 
     [Fact]
@@ -136,7 +156,8 @@ public class JournalTests
             {
                 JournalPath = Journals, ScreenshotPath = Pictures, ScreenshotOutputPath = Output, ScreenshotScanDelay = 0,
                 MoveConvertRenameScreenshot = true, UseFSSOverlay = false, UseMessageOverlay = false,
-                CheckNewVersion = false, CheckSelectedSystemInEDSM = false,
+                CheckNewVersion = false, CheckSelectedSystemInEDSM = true, CheckSelectedSystemInEDSMAdvanced = false,
+                ScreenshotNameFormat = @"%c\%s",
             };
             _form = new FormEDJP();
             // FormEDJP_Load keeps the Core it initialises in this field; the Core calls back into the window.

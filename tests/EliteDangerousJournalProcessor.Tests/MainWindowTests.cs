@@ -45,6 +45,8 @@ public class MainWindowTests
         File.AppendAllLines(Directory.GetFiles(main.Journals).Single(), Journal.Skip(4));
         UI.WaitFor(() => main.Text("txtSystem") == "Eol Prou RS-T d3-94");
 
+        // Stopping the route passes an empty name without N2, meaning unchanged.
+        UI.Click(main.Form, "btnStopRouting");
         UI.Click(main.Form, "btnCopySystem");
         Assert.Equal("Eol Prou RS-T d3-94", main.Clipboard);
         UI.Click(main.Form, "btnCopySystemNoN2");
@@ -167,5 +169,13 @@ public class MainWindowTests
         var saved = JsonSerializer.Deserialize<SeenLast>(File.ReadAllText(Path.Combine(main.Data, "seenlast.json")))!;
         Assert.Equal("Colonia", saved.ReferenceSystem);
         Assert.Equal(-910.28125, saved.ReferenceSystemCoords.Y);
+
+        // No Reference System is saved too, so a restart does not bring Colonia back.
+        UI.Click(main.Form, "button1");
+        form = UI.Opened<FormReference>();
+        ((RadioButton)UI.Find(form, "rbtnNoReference")).Checked = true;
+        UI.Click(form, "btnSave");
+        UI.WaitFor(() => form.IsDisposed);
+        UI.WaitFor(() => JsonSerializer.Deserialize<SeenLast>(File.ReadAllText(Path.Combine(main.Data, "seenlast.json")))!.ReferenceSystem == "");
     }
 }
