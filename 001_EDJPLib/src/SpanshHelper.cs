@@ -2,6 +2,7 @@ using EDJPLib.Spansh;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Http;
 using System.Text.Json;
@@ -43,10 +44,10 @@ namespace EDJPLib
         {
             _log.WriteLog($"FindNearestSystem called for {theCoords.X},{theCoords.Y},{theCoords.Z}", LogLevel.Debug);
 
-            // Coordinates are formatted with the current culture before encoding, so the decimal
-            // separator follows the machine's locale.
+            // Coordinates are formatted with the invariant culture, so the decimal separator is a dot
+            // whatever the machine's locale.
             string target = SpanshAPINearest
-                + $"?x={WebUtility.UrlEncode(theCoords.X.ToString())}&y={WebUtility.UrlEncode(theCoords.Y.ToString())}&z={WebUtility.UrlEncode(theCoords.Z.ToString())}";
+                + $"?x={WebUtility.UrlEncode(theCoords.X.ToString(CultureInfo.InvariantCulture))}&y={WebUtility.UrlEncode(theCoords.Y.ToString(CultureInfo.InvariantCulture))}&z={WebUtility.UrlEncode(theCoords.Z.ToString(CultureInfo.InvariantCulture))}";
 
             SpanshSystem ret = new SpanshSystem();
 
@@ -161,9 +162,9 @@ namespace EDJPLib
         /// </summary>
         public async Task<string> GetRouteJob(string theStart, string theEnd, double theRange, double theEfficiency, bool overchargeSupercharge)
         {
-            // Range and efficiency use ToString with the current culture, so the decimal separator
-            // depends on the machine's locale.
-            string target = SpanshRoute + $"?from={WebUtility.UrlEncode(theStart)}&to={WebUtility.UrlEncode(theEnd)}&range={WebUtility.UrlEncode(theRange.ToString())}&efficiency={WebUtility.UrlEncode(theEfficiency.ToString())}";
+            // Range and efficiency use the invariant culture, so the decimal separator is a dot
+            // whatever the machine's locale.
+            string target = SpanshRoute + $"?from={WebUtility.UrlEncode(theStart)}&to={WebUtility.UrlEncode(theEnd)}&range={WebUtility.UrlEncode(theRange.ToString(CultureInfo.InvariantCulture))}&efficiency={WebUtility.UrlEncode(theEfficiency.ToString(CultureInfo.InvariantCulture))}";
 
             // Adds the supercharge multiplier parameter only when requested; otherwise the service
             // default applies.
@@ -229,16 +230,14 @@ namespace EDJPLib
                 // request time before giving up.
                 while (retrycnt < timeout_cnt && result.StatusCode == System.Net.HttpStatusCode.Accepted)
                 {
-                    // Thread.Sleep blocks the calling thread for the whole interval instead of
-                    // yielding to the async caller.
-                    Thread.Sleep(retry_interval_ms);
+                    await Task.Delay(retry_interval_ms);
                     result = await client.GetAsync(target);
                     retrycnt++;
                 }
 
-                // retrycnt only reaches timeout_cnt when every poll came back Accepted, so this is
-                // the give-up case; the caller gets null rather than an empty route.
-                if (retrycnt == timeout_cnt)
+                // Still Accepted after the last poll is the give-up case; the caller gets null
+                // rather than an empty route.
+                if (result.StatusCode == System.Net.HttpStatusCode.Accepted)
                 {
                     _helperResponse = HelperResponse.Error;
                     _lastError = "Timed out waiting for a response - retry the request";
@@ -247,8 +246,8 @@ namespace EDJPLib
                 }
 
                 string resp = await result.Content.ReadAsStringAsync();
-                // Only 200 counts as a finished route here; any other status, including a final
-                // Accepted, is recorded as an error.
+                // Only 200 counts as a finished route here; any other status is recorded as an
+                // error.
                 if (result.StatusCode != System.Net.HttpStatusCode.OK)
                 {
                     _helperResponse = HelperResponse.Error;

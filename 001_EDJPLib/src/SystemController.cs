@@ -254,8 +254,8 @@ namespace EDJPLib
         }
 
         /// <summary>
-        /// True when any existing sibling shares the semi-major axis within 0.01 and the periapsis
-        /// check also passes. Only neighbouring names found by BodyGetSiblingKeys are compared.
+        /// True when any existing sibling shares the semi-major axis within 0.01 and lies 60 degrees
+        /// of periapsis away. Only neighbouring names found by BodyGetSiblingKeys are compared.
         /// </summary>
         public bool BodyIsTrojan(string bodyid)
         {
@@ -272,7 +272,7 @@ namespace EDJPLib
                     if (body.Parents.Count == 0 || body.Parents[0].GetParentType() != "Null")
                     {
                         if (Math.Abs(sibling.SemiMajorAxis - body.SemiMajorAxis) < 0.01 &&
-                            Math.Abs(sibling.Periapsis - body.Periapsis) - 60 < 0.01)
+                            Math.Abs(Math.Abs(sibling.Periapsis - body.Periapsis) - 60) < 0.01)
                         {
                             resVal = true;
                         }

@@ -20,9 +20,9 @@ namespace EliteOverlay
 
                 if ((xs == 3840 && ys == 2160))
                 {
-                    Bitmap img = Properties.Resources.Overlay_3840x2160v2;
+                    using Bitmap img = Properties.Resources.Overlay_3840x2160v2;
 
-                    MemoryStream s = new MemoryStream();
+                    using MemoryStream s = new MemoryStream();
                     img.Save(s, ImageFormat.Png);
                     return s.ToArray();
                 }

@@ -17,6 +17,8 @@ namespace EliteOverlay
         private Stopwatch stopwatch;
         private long _lastProcess;
         private string _logfile;
+        // Messages are added and purged from the caller's thread while the render thread ages them.
+        private readonly object _lock = new object();
 
         public MessageQueue(QueuePosition thePosition, int theScrollTTL, Stopwatch theStopwatch, string theLogfile)
         {
@@ -30,6 +32,7 @@ namespace EliteOverlay
 
         public void Process()
         {
+            lock (_lock)
             try
             {
                 long stopWatchMillisecs = stopwatch.ElapsedMilliseconds;
@@ -56,12 +59,15 @@ namespace EliteOverlay
 
         public void Add(Message theMessage)
         {
-            _messages.Add(theMessage);
+            lock (_lock)
+            {
+                _messages.Add(theMessage);
 
-            // The first message into an empty queue restarts the baseline, so its TTL counts from
-            // now.
-            if (_messages.Count == 1)
-                _lastProcess = stopwatch.ElapsedMilliseconds;
+                // The first message into an empty queue restarts the baseline, so its TTL counts
+                // from now.
+                if (_messages.Count == 1)
+                    _lastProcess = stopwatch.ElapsedMilliseconds;
+            }
         }
 
         /// <summary>
@@ -69,7 +75,8 @@ namespace EliteOverlay
         /// </summary>
         public Message GetMessage()
         {
-            return _messages[0];
+            lock (_lock)
+                return _messages[0];
         }
 
         public int Count => _messages.Count;
@@ -81,6 +88,7 @@ namespace EliteOverlay
         {
             List<Message> temp = new List<Message>();
 
+            lock (_lock)
             if (_messages.Count > 0)
             {
                 temp.Add(_messages[0]);

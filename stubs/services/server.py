@@ -43,8 +43,8 @@ def dist(a, b):
 
 
 def num(text):
-    """A number as the program writes it, with either decimal separator."""
-    return float(text.replace(",", "."))
+    """A number as the services read it, with a dot for the decimal separator."""
+    return float(text)
 
 
 def find(name=None, id64=None):

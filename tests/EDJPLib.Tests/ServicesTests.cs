@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Net;
 using System.Text.Json;
 using EDJPLib.EDAstro;
@@ -28,6 +29,19 @@ namespace EDJPLib.Tests
             Assert.Equal(new[] { "Sol", "Stepping Stone 1", "Stepping Stone 2", "Stepping Stone 3", "Colonia" }, route.SystemJumps.Select(j => j.System));
             Assert.Equal(3238296097059UL, route.SystemJumps.Last().ID64);
             Assert.Equal("Sol", (await spansh.FindNearestSystem(new Coords(3, -2, 4))).Name);
+
+            // A machine that writes decimals with a comma still sends the service dots.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("Colonia", (await spansh.FindNearestSystem(new Coords(-9530.5, -910.25, 19808.125))).Name);
+                Assert.NotEqual("", await spansh.GetRouteJob("Sol", "Colonia", 50.5, 60, false));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

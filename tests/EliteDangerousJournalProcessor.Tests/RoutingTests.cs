@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Text.Json;
 using System.Windows.Forms;
 using EliteDangerousJournalProcessor.JSON;
@@ -154,7 +155,17 @@ public class RoutingTests
         Find(form, "txtJumpRange").Text = "500";
         ((CheckBox)Find(form, "chkFollowRoute")).Checked = true;
         Click(form, "btnGenerateAndSave");
-        WaitFor(() => form.IsDisposed);
+        // The service answers 202 first and the route is asked for again 2 s later; the windows go
+        // on handling their messages meanwhile.
+        Stopwatch clock = Stopwatch.StartNew();
+        TimeSpan longest = TimeSpan.Zero;
+        WaitFor(() =>
+        {
+            longest = clock.Elapsed > longest ? clock.Elapsed : longest;
+            clock.Restart();
+            return form.IsDisposed;
+        });
+        Assert.True(longest < TimeSpan.FromSeconds(1), longest.ToString());
 
         Route route = ReadRoute(RouteFile(main, "neutron.route"));
         Assert.Equal(new[] { "Sol", "Stepping Stone 1", "Stepping Stone 2", "Stepping Stone 3", "Colonia" },

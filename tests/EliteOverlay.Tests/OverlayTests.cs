@@ -91,6 +91,30 @@ public class OverlayTests
         Assert.False(Shows(frame, Left));
     }
 
+    [Fact]
+    public void AQueueTakesMessagesWhileTheRenderThreadAgesThem()
+    {
+        string log = Path.Combine(Path.GetTempPath(), "eliteoverlay-test-queue.log");
+        File.Delete(log);
+        var queue = new MessageQueue(QueuePosition.BottomLeft, 250, System.Diagnostics.Stopwatch.StartNew(), log);
+        Task adding = Task.Run(() =>
+        {
+            for (int i = 0; i < 200000; i++)
+                queue.Add(new Message("Gone at once", 0, "elite", true, false));
+        });
+        // Only this thread removes, so each Process on a non-empty queue drops one message.
+        int removed = 0;
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while ((!adding.IsCompleted || queue.Count > 0) && clock.Elapsed < TimeSpan.FromSeconds(30))
+            if (queue.Count > 0)
+            {
+                queue.Process();
+                removed++;
+            }
+        Assert.Equal(200000, removed);
+        Assert.False(File.Exists(log), File.Exists(log) ? File.ReadAllText(log) : "");
+    }
+
     [Theory]
     [InlineData(false, false, false, false)]
     [InlineData(true, false, false, false)]
