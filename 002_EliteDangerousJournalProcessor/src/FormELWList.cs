@@ -478,7 +478,7 @@ namespace EliteDangerousJournalProcessor
 
     private void btnQuitSave_Click(object sender, EventArgs e)
     {
-      WriteAll();
+      if (!WriteAll()) return;
       log.WriteLog("Closing ELWList", LogLevel.Info);
       Close();
       Dispose();
@@ -492,10 +492,10 @@ namespace EliteDangerousJournalProcessor
     /// <summary>
     /// The whole file is rewritten with one compact JSON object per line, the format
     /// FormELWList_Load reads back. Lines follow the dictionary's order, not the grid's sort.
-    /// IgnoreReadOnlyProperties leaves get-only properties out of the file. A failed write is only
-    /// logged.
+    /// IgnoreReadOnlyProperties leaves get-only properties out of the file. A failed write is logged
+    /// and shown, and returns false so the form stays open with its edits.
     /// </summary>
-    private void WriteAll()
+    private bool WriteAll()
     {
       try
       {
@@ -512,10 +512,13 @@ namespace EliteDangerousJournalProcessor
 
         File.WriteAllText(_listfilename, jsonOutput);
         log.WriteLog($"Wrote {lineCount} lines to {_listfilename} [WriteAll]", LogLevel.Info);
+        return true;
       }
       catch (Exception theErr)
       {
         log.WriteLog("Error writing " + _listfilename + " [WriteAll]: " + theErr.Message, LogLevel.Error);
+        MessageBox.Show("An error occurred in writing ELWList: " + theErr.Message);
+        return false;
       }
     }
 

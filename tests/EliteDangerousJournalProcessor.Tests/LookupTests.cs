@@ -102,6 +102,13 @@ public class LookupTests
         Assert.Equal("Results", Modal(form, "btnCheckList", DialogResult.Yes));
         Assert.Equal("Showing 0 of 1 entries", Find(form, "lblELWCount").Text);
 
+        // While another program holds the list file, the save fails: the user is told and the form
+        // stays open with the edits.
+        using (new FileStream(Path.Combine(main.Data, "elwlist.jsonl"), FileMode.Create, FileAccess.Write, FileShare.None))
+            Modal(form, "btnQuitSave");
+        Assert.StartsWith("An error occurred in writing ELWList", UI.Message);
+        Assert.True(form.Visible);
+
         Click(form, "btnQuitSave");
         Assert.Contains("\"Hidden\":true", File.ReadAllText(Path.Combine(main.Data, "elwlist.jsonl")));
         Click(main.Form, "btnELWList");
