@@ -36,7 +36,7 @@ namespace EliteDangerousJournalProcessor
         {
             // Taken before InitializeComponent so the DPI is known when the font and scale factors
             // are set.
-            Graphics g = CreateGraphics();
+            using Graphics g = CreateGraphics();
             disableScaling = theDisableScaling;
             if (disableScaling)
             { 
@@ -162,7 +162,7 @@ namespace EliteDangerousJournalProcessor
 
         private void DrawScaledLine(Graphics g, Pen p, float x, float y, float x2, float y2)
         {
-            g.DrawLine(p, x * scalex, y * scaley, x2 * scalex, y2 * scalex);
+            g.DrawLine(p, x * scalex, y * scaley, x2 * scalex, y2 * scaley);
         }
 
         /// <summary>
@@ -204,18 +204,18 @@ namespace EliteDangerousJournalProcessor
             float h = 255 * div;
             float w = 228 * div;
             float w2 = 114 * div;
-            Pen p1 = new Pen(Color.Black, 4);
-            SolidBrush b1 = new SolidBrush(Color.FromArgb(190, 190, 190));
-            SolidBrush b2 = new SolidBrush(Color.FromArgb(194, 194, 194));
-            SolidBrush b3 = new SolidBrush(Color.FromArgb(198, 198, 198));
-            Pen p2 = new Pen(Color.Gray);
+            using Pen p1 = new Pen(Color.Black, 4);
+            using SolidBrush b1 = new SolidBrush(Color.FromArgb(190, 190, 190));
+            using SolidBrush b2 = new SolidBrush(Color.FromArgb(194, 194, 194));
+            using SolidBrush b3 = new SolidBrush(Color.FromArgb(198, 198, 198));
+            using Pen p2 = new Pen(Color.Gray);
             p2.DashPattern = d2;
-            Pen p3 = new Pen(Color.Blue, 2);
-            Pen p4 = new Pen(Color.Red, 1.5f);
-            Pen p5 = new Pen(Color.Red, 1);
-            Pen p6 = new Pen(Color.Gray);
+            using Pen p3 = new Pen(Color.Blue, 2);
+            using Pen p4 = new Pen(Color.Red, 1.5f);
+            using Pen p5 = new Pen(Color.Red, 1);
+            using Pen p6 = new Pen(Color.Gray);
             p4.DashPattern = d1;
-            Pen p7 = new Pen(Color.Red, 2);
+            using Pen p7 = new Pen(Color.Red, 2);
 
             // Cell sizes are the full edges divided by the cell count. Example: mc 3 gives 8 cells
             // with bw about 39.33.
@@ -657,11 +657,15 @@ namespace EliteDangerousJournalProcessor
 
         private void button2_Click(object sender, EventArgs e)
         {
+            // At masscode 0 there is no larger cell.
+            if (masscode == 0) return;
             CopySystemsToClipboard(MakeName(systemprefix, masscode - 1, boxelX / 2, boxelY / 2, boxelZ / 2, 0, false), "Containing Boxel copied to clipboard");
         }
 
         private void button3_Click(object sender, EventArgs e)
         {
+            // At masscode 7 there is no smaller cell.
+            if (masscode == 7) return;
             List<string> systems = new List<string>();
             systems.Add(MakeName(systemprefix, masscode + 1, boxelX * 2, boxelY * 2, boxelZ * 2, 0, false));
             systems.Add(MakeName(systemprefix, masscode + 1, boxelX * 2 + 1, boxelY * 2, boxelZ * 2, 0, false));
