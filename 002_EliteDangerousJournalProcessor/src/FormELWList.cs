@@ -49,7 +49,8 @@ namespace EliteDangerousJournalProcessor
       if (disableScaling)
       {
         AutoScaleMode = AutoScaleMode.None;
-        this.Font = new System.Drawing.Font(this.Font.FontFamily, (this.Font.Size * 96) / this.CreateGraphics().DpiX,
+        using var g = CreateGraphics();
+        this.Font = new System.Drawing.Font(this.Font.FontFamily, (this.Font.Size * 96) / g.DpiX,
           this.Font.Style, this.Font.Unit, this.Font.GdiCharSet, this.Font.GdiVerticalFont);
       }
 
@@ -118,7 +119,8 @@ namespace EliteDangerousJournalProcessor
         }
 
         // At 144 DPI the factor is 1.5, so a 25 px row template becomes 37 px.
-        double DPIScaleFactor = CreateGraphics().DpiX / 96;
+        using var g = CreateGraphics();
+        double DPIScaleFactor = g.DpiX / 96;
 
         dataGridView1.ColumnHeadersHeight = (int)(dataGridView1.ColumnHeadersHeight * DPIScaleFactor);
         dataGridView1.RowTemplate.Height = (int)(dataGridView1.RowTemplate.Height * DPIScaleFactor);

@@ -54,7 +54,8 @@ namespace EliteDangerousJournalProcessor
             }
 
             // Do DPI scaling of DataGridView
-            double dpiscale = CreateGraphics().DpiX / 96d;
+            using var g = CreateGraphics();
+            double dpiscale = g.DpiX / 96d;
 
             dataGridView1.ColumnHeadersHeight = (int)(dataGridView1.ColumnHeadersHeight * dpiscale);
             dataGridView1.RowTemplate.Height = (int)(dataGridView1.RowTemplate.Height * dpiscale);
