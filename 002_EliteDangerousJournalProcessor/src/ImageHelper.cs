@@ -157,6 +157,7 @@ namespace EliteDangerousJournalProcessor
                     catch (Exception e)
                     {
                         _log.WriteLog("[ImageHelper] failed to create directory \"" + outputDir + "\": " + e.Message, LogLevel.Info);
+                        filenamePart = System.IO.Path.GetFileName(filenamePart);
                         outputFilename = System.IO.Path.Combine(outputFolder, filenamePart + ".png");
                     }
                 }
@@ -266,7 +267,7 @@ namespace EliteDangerousJournalProcessor
             pathOut = pathOut.Replace("%t", ts.ToString("ss"));
 
             pathOut = pathOut.Replace("%r", $"{screenshot.Width}x{screenshot.Height}");
-            pathOut = pathOut.Replace("%R", (!String.IsNullOrEmpty(screenshot.Filename) && screenshot.Filename.Contains(@"\\HighResScreenShot_20")) ? @"HR_" : "");
+            pathOut = pathOut.Replace("%R", (!String.IsNullOrEmpty(screenshot.Filename) && screenshot.Filename.Contains(@"\HighResScreenShot_20")) ? @"HR_" : "");
 
             // Keeps only letters, digits, dot, underscore, backslash, space and hyphen.
             // Backslashes survive so a pattern can name subfolders under the output folder.
@@ -301,12 +302,13 @@ namespace EliteDangerousJournalProcessor
                     String finalFilename = GetOutputFilename(screenshot);
 
                     // Copy image to a new file with the correct format and new filename
-                    Bitmap mapIn = new Bitmap(inputFilename);
-                    mapIn.Save(finalFilename, System.Drawing.Imaging.ImageFormat.Png);
                     // GDI+ keeps the source file locked while a Bitmap built from it is alive, so
                     // it is disposed before the delete below. The image is always re-encoded as
                     // PNG, whatever its source format.
-                    mapIn.Dispose();
+                    using (Bitmap mapIn = new Bitmap(inputFilename))
+                    {
+                        mapIn.Save(finalFilename, System.Drawing.Imaging.ImageFormat.Png);
+                    }
                     
                     _log.WriteLog("Image saved to [" + finalFilename + "]", LogLevel.Debug);
 
@@ -368,13 +370,13 @@ namespace EliteDangerousJournalProcessor
 
             Bitmap enhanced = new Bitmap((int)(ImageWidth * scalingFactor), (int)(ImageHeight * scalingFactor));
             Graphics g = Graphics.FromImage(enhanced);
-            g.FillRectangle(new SolidBrush(Color.Transparent), 0, 0, ImageWidth, ImageHeight);
+            g.FillRectangle(Brushes.Transparent, 0, 0, ImageWidth, ImageHeight);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
             g.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
 
             List<float> lineHeight = new List<float>();
-            Pen whitePen = new Pen(Brushes.White, 4);
+            using Pen whitePen = new Pen(Brushes.White, 4);
 
             foreach (Font f in fonts)
             {
@@ -657,8 +659,8 @@ namespace EliteDangerousJournalProcessor
                     // The source is read from the input folder, so this has to run before
                     // RenameAndMove deletes it. If the source is already gone, File.Exists is
                     // false, nothing is written, and the method returns an empty string.
-                    Bitmap screenshot = new Bitmap(screenshotFilename);
-                    Graphics screenshotG = Graphics.FromImage(screenshot);
+                    using Bitmap screenshot = new Bitmap(screenshotFilename);
+                    using Graphics screenshotG = Graphics.FromImage(screenshot);
 
                     screenshotG.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
                     screenshotG.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
@@ -670,9 +672,6 @@ namespace EliteDangerousJournalProcessor
                     double scaleby = (double)screenshot.Height / (double)enhanced.Height;
                     screenshotG.DrawImage(enhanced, 0, 0, (int)(enhanced.Width * scaleby), screenshot.Height);
                     screenshot.Save(outputFileName, System.Drawing.Imaging.ImageFormat.Png);
-
-                    screenshotG.Dispose(); ;
-                    screenshot.Dispose();
 
                     response = System.IO.Path.GetFileName(outputFileName);
                 }
