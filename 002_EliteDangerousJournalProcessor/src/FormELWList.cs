@@ -49,7 +49,8 @@ namespace EliteDangerousJournalProcessor
       if (disableScaling)
       {
         AutoScaleMode = AutoScaleMode.None;
-        this.Font = new System.Drawing.Font(this.Font.FontFamily, (this.Font.Size * 96) / this.CreateGraphics().DpiX,
+        using var g = CreateGraphics();
+        this.Font = new System.Drawing.Font(this.Font.FontFamily, (this.Font.Size * 96) / g.DpiX,
           this.Font.Style, this.Font.Unit, this.Font.GdiCharSet, this.Font.GdiVerticalFont);
       }
 
@@ -118,7 +119,8 @@ namespace EliteDangerousJournalProcessor
         }
 
         // At 144 DPI the factor is 1.5, so a 25 px row template becomes 37 px.
-        double DPIScaleFactor = CreateGraphics().DpiX / 96;
+        using var g = CreateGraphics();
+        double DPIScaleFactor = g.DpiX / 96;
 
         dataGridView1.ColumnHeadersHeight = (int)(dataGridView1.ColumnHeadersHeight * DPIScaleFactor);
         dataGridView1.RowTemplate.Height = (int)(dataGridView1.RowTemplate.Height * DPIScaleFactor);
@@ -478,7 +480,7 @@ namespace EliteDangerousJournalProcessor
 
     private void btnQuitSave_Click(object sender, EventArgs e)
     {
-      WriteAll();
+      if (!WriteAll()) return;
       log.WriteLog("Closing ELWList", LogLevel.Info);
       Close();
       Dispose();
@@ -492,10 +494,10 @@ namespace EliteDangerousJournalProcessor
     /// <summary>
     /// The whole file is rewritten with one compact JSON object per line, the format
     /// FormELWList_Load reads back. Lines follow the dictionary's order, not the grid's sort.
-    /// IgnoreReadOnlyProperties leaves get-only properties out of the file. A failed write is only
-    /// logged.
+    /// IgnoreReadOnlyProperties leaves get-only properties out of the file. A failed write is logged
+    /// and shown, and returns false so the form stays open with its edits.
     /// </summary>
-    private void WriteAll()
+    private bool WriteAll()
     {
       try
       {
@@ -512,10 +514,13 @@ namespace EliteDangerousJournalProcessor
 
         File.WriteAllText(_listfilename, jsonOutput);
         log.WriteLog($"Wrote {lineCount} lines to {_listfilename} [WriteAll]", LogLevel.Info);
+        return true;
       }
       catch (Exception theErr)
       {
         log.WriteLog("Error writing " + _listfilename + " [WriteAll]: " + theErr.Message, LogLevel.Error);
+        MessageBox.Show("An error occurred in writing ELWList: " + theErr.Message);
+        return false;
       }
     }
 
