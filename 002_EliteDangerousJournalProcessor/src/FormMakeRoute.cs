@@ -1,5 +1,6 @@
 using EDJPLib;
 using System.Drawing;
+using System.Globalization;
 
 namespace EliteDangerousJournalProcessor
 {
@@ -210,10 +211,12 @@ namespace EliteDangerousJournalProcessor
                     if (cols[0] == string.Empty) break;
 
                     sys.SystemName = cols[0];
-                    // The number conversions use the current culture. A failed conversion, or a
-                    // line with too few columns, throws and counts as one error without stopping
-                    // the loop.
-                    if (coordsincluded) sys.Coords = new(Convert.ToDouble(cols[1]), Convert.ToDouble(cols[2]), Convert.ToDouble(cols[3]));
+                    // Comma-delimited coordinates cannot hold a decimal comma, so they are read
+                    // with a decimal point whatever the locale; tab-delimited ones use the current
+                    // culture. A failed conversion, or a line with too few columns, throws and
+                    // counts as one error without stopping the loop.
+                    IFormatProvider numbers = delim == ',' ? CultureInfo.InvariantCulture : CultureInfo.CurrentCulture;
+                    if (coordsincluded) sys.Coords = new(Convert.ToDouble(cols[1], numbers), Convert.ToDouble(cols[2], numbers), Convert.ToDouble(cols[3], numbers));
                     // The ID64 sits in column 4 after coordinates, otherwise in column 1; any
                     // extra columns are ignored.
                     if (id64included) sys.ID64 = Convert.ToUInt64(cols[coordsincluded ? 4 : 1]);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.Json;
 using System.Windows.Forms;
 using EliteDangerousJournalProcessor.JSON;
@@ -111,7 +112,11 @@ public class RoutingTests
         Click(main.Form, "btnMakeRoute");
         FormMakeRoute form = Opened<FormMakeRoute>();
         ((RadioButton)Find(form, "rbtnClipboard")).Checked = true;
-        Assert.Equal("Results", Click(form, "btnProcess"));
+        // On a machine whose locale writes a decimal comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Assert.Equal("Results", Click(form, "btnProcess")); }
+        finally { CultureInfo.CurrentCulture = culture; }
         WaitFor(() => form.IsDisposed);
 
         Route route = ReadRoute(RouteFile(main, "default.route"));
