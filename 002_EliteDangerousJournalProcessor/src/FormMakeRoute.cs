@@ -132,7 +132,7 @@ namespace EliteDangerousJournalProcessor
         private async Task<bool> ProcessClipboard()
         {
             string[] lines = Clipboard.GetText().Split(["\r\n", "\r", "\n"], StringSplitOptions.None);
-            if (lines.Length == 0)
+            if (lines[0] == string.Empty)
             {
                 MessageBox.Show("Not usable data found in clipboard", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
