@@ -249,6 +249,12 @@ namespace EliteDangerousJournalProcessor
             catch (Exception ex)
             {
                 _log.WriteLog("Error writing " + txtFilename.Text + ": " + ex.Message, LogLevel.Error);
+                // The dialog stays open with the new order, so Optimize can save it once the file
+                // is writable again.
+                System.Windows.Forms.MessageBox.Show($"An error occurred writing {txtFilename.Text}: {ex.Message}",
+                    "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                btnOptimize.Enabled = true;
+                return;
             }
             
             System.Windows.Forms.MessageBox.Show(message);

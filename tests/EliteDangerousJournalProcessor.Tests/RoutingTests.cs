@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Text.Json;
 using System.Windows.Forms;
+using EDJPLib;
 using EliteDangerousJournalProcessor.JSON;
 
 using static EliteDangerousJournalProcessor.Tests.UI;
@@ -8,8 +9,8 @@ using static EliteDangerousJournalProcessor.Tests.UI;
 namespace EliteDangerousJournalProcessor.Tests;
 
 /// <summary>
-/// The main window's routing jobs: the waypoint and System Clipboard rows, Make Route, Follow
-/// Route and Neutron Route, clicked as a user clicks them.
+/// The main window's routing jobs: the waypoint and System Clipboard rows, Make Route, Optimize,
+/// Follow Route and Neutron Route, clicked as a user clicks them.
 /// </summary>
 [Collection("services")]
 public class RoutingTests
@@ -124,6 +125,30 @@ public class RoutingTests
         Assert.Equal(new ulong?[] { 123, 456 }, route.RouteWaypoints.Select(w => w.ID64));
         Assert.Equal(new[] { 1.5, -2, 3 }, new[] { route.RouteWaypoints[0].Coords.X, route.RouteWaypoints[0].Coords.Y, route.RouteWaypoints[0].Coords.Z });
         Assert.Equal("None", main.Text("txtMode"));
+    }
+
+    [Fact]
+    public void OptimizeSavesTheShorterOrderOnceTheRouteFileIsNoLongerLocked()
+    {
+        using var main = new MainWindow(null, Journal).Start();
+        string file = RouteFile(main, "default.route");
+        Route route = new Route();
+        foreach (var (name, x) in new[] { ("Alpha", 0.0), ("Far", 100.0), ("Near", 10.0), ("Mid", 50.0) })
+            route.RouteWaypoints.Add(new RouteWaypoint(name, null, new Coords(x, 0, 0), 0));
+        File.WriteAllText(file, JsonSerializer.Serialize(route));
+
+        Click(main.Form, "btnOptimizeRoute");
+        FormOptimizeRoute form = Opened<FormOptimizeRoute>();
+        Find(form, "txtFilename").Text = file;
+        Click(form, "btnLoadRoute");
+        // Another program holds the file open: the error is shown and the dialog stays open.
+        using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+            Assert.Equal("Error", Click(form, "btnOptimize"));
+        Assert.False(form.IsDisposed);
+
+        Click(form, "btnOptimize");
+        WaitFor(() => form.IsDisposed);
+        Assert.Equal(new[] { "Alpha", "Near", "Mid", "Far" }, ReadRoute(file).RouteWaypoints.Select(w => w.SystemName));
     }
 
     [Fact]
