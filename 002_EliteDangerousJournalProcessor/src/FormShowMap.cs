@@ -40,11 +40,11 @@ namespace EliteDangerousJournalProcessor
 
         protected override void WndProc(ref Message m)
         {
-            // WM_NCHITTEST. Point(int) splits the packed screen position into X (low word) and Y
-            // (high word).
+            // WM_NCHITTEST. Point(int) splits the packed screen position, the low 32 bits of
+            // LParam, into X (low word) and Y (high word).
             if (m.Msg == 0x84)
             {  // Trap WM_NCHITTEST
-                Point pos = new Point(m.LParam.ToInt32());
+                Point pos = new Point(unchecked((int)(long)m.LParam));
                 pos = this.PointToClient(pos);
                 // The top band is tested first. The buttons are child windows that get their own
                 // hit tests, so they stay clickable inside it.
