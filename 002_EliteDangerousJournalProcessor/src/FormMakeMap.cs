@@ -244,7 +244,7 @@ namespace EliteDangerousJournalProcessor
                 {
                     if (opts.LineWidth > 0)
                     {
-                        Pen p = new Pen(opts.LineColor, opts.LineWidth);
+                        using Pen p = new Pen(opts.LineColor, opts.LineWidth);
                         // Joins each waypoint to the next, so a one-waypoint route gets no line.
                         for (int i = 0; i < opts.Route.RouteWaypoints.Count - 1; i++)
                         {
@@ -252,13 +252,13 @@ namespace EliteDangerousJournalProcessor
                         }
                     }
 
-                    SolidBrush sb = new SolidBrush(opts.WaypointColor);
+                    using SolidBrush sb = new SolidBrush(opts.WaypointColor);
                     // Pen width is the size enum's numeric value plus one. It is used by the cross
                     // and dot markers, not by circles.
-                    Pen wpPen = new Pen(sb, (int)opts.WaypointSize + 1);
+                    using Pen wpPen = new Pen(sb, (int)opts.WaypointSize + 1);
 
                     Font font = opts.SystemNameFont;
-                    SolidBrush sbFont = new SolidBrush(opts.SystemNameColor);
+                    using SolidBrush sbFont = new SolidBrush(opts.SystemNameColor);
 
                     foreach (RouteWaypoint wp in opts.Route.RouteWaypoints)
                     {
@@ -285,10 +285,12 @@ namespace EliteDangerousJournalProcessor
                     }
                 }
 
-                // ShowDialog blocks until the viewer closes, so the image is disposed only after
-                // that.
+                g.Dispose();
+                // ShowDialog blocks until the viewer closes, so the viewer and the image are
+                // disposed only after that.
                 FormShowMap fsm = new FormShowMap(image, _log);
                 fsm.ShowDialog();
+                fsm.Dispose();
 
                 image.Dispose();
             }
