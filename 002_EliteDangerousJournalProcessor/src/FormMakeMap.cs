@@ -376,8 +376,8 @@ namespace EliteDangerousJournalProcessor
             {
                 c = 5;
             }
-            Point p1 = GetPointFromGalacticCoords(xc, zc);
-            g.DrawRectangle(p, p1.X - c, p1.Y, c, c);
+            Point p1 = GetPointFromGalacticCoords(xc, zc, c);
+            g.DrawRectangle(p, p1.X, p1.Y, c, c);
         }
 
         private void DrawCrossX(Graphics g, Pen p, double xc, double zc, MapWaypointSize size)
