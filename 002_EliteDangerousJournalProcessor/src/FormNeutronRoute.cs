@@ -83,7 +83,10 @@ namespace EliteDangerousJournalProcessor
         {
             if (theBox.Text.Length > 2)
             {
-                List<string> systemsFound = await spansh.GetSystems(theBox.Text);
+                string text = theBox.Text;
+                List<string> systemsFound = await spansh.GetSystems(text);
+                // A lookup for text that has changed since is stale; the newer lookup fills the list.
+                if (theBox.Text != text) return;
                 // The typed text is re-added as the first item so it stays a choice after the list
                 // is cleared.
                 theBox.Items.Clear();
