@@ -55,8 +55,8 @@ namespace EliteDangerousJournalProcessor
                         // never span more than one line.
                         while ((jsonString = tw.ReadLine()) != null)
                         {
-                            // ReSharper disable once ObjectCreationAsStatement
-                            JsonSerializer.Deserialize<JSON.ELWSystem>(jsonString, opts);
+                            JSON.ELWSystem? elws = JsonSerializer.Deserialize<JSON.ELWSystem>(jsonString, opts);
+                            _elwsystems[elws!.System!.System.SystemName] = true;
                         }
                     }
 

@@ -109,6 +109,14 @@ public class LookupTests
     }
 
     [Fact]
+    public void ELWSystemsRecordedInAnEarlierSessionAreKnownAtStart()
+    {
+        using var main = new MainWindow(cfg => File.WriteAllText(Path.Combine(Globals.DataLocation, "elwsystems.jsonl"),
+            "{\"Commander\":\"Jameson\",\"System\":{\"System\":{\"SystemName\":\"Eol Prou RS-T d3-1\",\"id64\":42840428835}}}\n"));
+        Assert.Equal(new[] { "Eol Prou RS-T d3-1" }, main.Core.ELWSystemHandler.GetAll().Keys);
+    }
+
+    [Fact]
     public void ELWRarityScoresEachEarthLikeWorldOfASystemFromItsEDSMBodies()
     {
         using var main = new MainWindow(null, Journal).Start();
