@@ -90,6 +90,7 @@ namespace EliteDangerousJournalProcessor
                             }
                         }
                         jsonFile.Dispose();
+                        lk.CloseLock();
                     }
                     else
                     {

@@ -38,6 +38,15 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void StartLeavesTheSeenJournalsUnlocked()
+    {
+        using var main = new MainWindow(cfg => File.WriteAllText(Path.Combine(Globals.DataLocation, "journals.json"),
+            "{\"Filename\":\"Journal.2024-05-01T100000.01.log\",\"Filesize\":1,\"IsBeta\":false}\n"));
+        // The next read (a Config rebuild, another start) takes the lock as FileLock does.
+        File.Open(Path.Combine(main.Data, "journals.json.lck"), FileMode.Open, FileAccess.Read, FileShare.None).Dispose();
+    }
+
+    [Fact]
     public void CopiesTheSystemNameWithAndWithoutN2()
     {
         using var main = new MainWindow(null, Journal.Take(4).ToArray()).Start();
