@@ -144,8 +144,9 @@ public class FSDRouteHelper
         catch (Exception e)
         {
             _log.WriteLog("Error reading " + _routehelperfilename + ": " + e.Message, LogLevel.Error);
-            // After a read failure, ReadFile and ProcessSystem do nothing until a new instance is
-            // made.
+            // After a read failure the mode is None, and ReadFile and ProcessSystem do nothing
+            // until a new instance is made.
+            fsdroute = new JSON.FSDRoute();
             _active = false;
         }
     }
@@ -889,7 +890,7 @@ public class FSDRouteHelper
             {
                 _boxelSurvey.ConvertVersion1ToVersion2();
                 _log.WriteLog("Boxel Survey " + fsdroute.Filename + " converted to Version 2", LogLevel.Debug);
-                SaveFile();
+                SaveBoxelFile();
             }
         }
         catch (Exception e)

@@ -74,6 +74,14 @@ public class RoutingTests
     }
 
     [Fact]
+    public void AnUnreadableHelperFileLeavesNoRoutingMode()
+    {
+        using var main = new MainWindow(cfg => File.WriteAllText(
+            Path.Combine(Directory.CreateDirectory(Path.Combine(Globals.DataLocation, "F1234567")).FullName, "router.jsonl"), "{"), Journal).Start();
+        Assert.Equal("None", main.Text("txtMode"));
+    }
+
+    [Fact]
     public void SystemClipboardRowStepsCopiesCopiesAllAndClearsTheImportedSystems()
     {
         using var main = new MainWindow(null, Journal).Start();
