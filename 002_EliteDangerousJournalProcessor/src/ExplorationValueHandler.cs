@@ -59,11 +59,15 @@ namespace EliteDangerousJournalProcessor
         private bool _active;
 
         /// <summary>
-        /// Builds an inactive handler that reads and writes no files.
+        /// Builds an inactive handler that reads and writes no files of its own and holds no data.
         /// </summary>
         public ExplorationValueHandler()
         {
             _active = false;
+            _log = new EDJPLib.Log(Globals.LogLocation, "EDJP", "ExplorationValueHandler",
+                Globals.LogIncludeTimestampInFilename, true, Globals.DefaultLogLevel);
+            _sold = new HashSet<ulong>();
+            _data = new Dictionary<string, ExplorationValueSystem>();
         }
 
         /// <summary>
@@ -660,8 +664,9 @@ namespace EliteDangerousJournalProcessor
             else
             {
                 bodyValue = Math.Max(MinValueBeforeFirstDiscovery, (k + k * ExplorationValueHandler.FormulaQ * Math.Pow(theBody.Mass, 0.2)) / 3);
-                // The percentage scales every planet's bonus, whether it is terraformable or not.
-                bodyValue = (bodyValue / 100.0) * ExplorationValueHandler.TerraformablePercentage[theBody.TypeCode];
+                // The percentage scales only a terraformable planet's bonus, as in GetBodyValue.
+                if ((theBody.Attributes & TERRAFORMABLE) == TERRAFORMABLE)
+                    bodyValue = (bodyValue / 100.0) * ExplorationValueHandler.TerraformablePercentage[theBody.TypeCode];
             }
 
             return (int)Math.Round(bodyValue);
