@@ -201,6 +201,7 @@ namespace EliteDangerousJournalProcessor
             isDoingHeartbeat = false;
 
             navRoutePlotterStatus = NavRoutePlotterStatus.Idle;
+            Microsoft.Win32.SystemEvents.PowerModeChanged += OnPowerChange;
             Task.Run(async () =>
             {
                 while (noError && !isDisposing)
@@ -1019,7 +1020,7 @@ namespace EliteDangerousJournalProcessor
         {
             this.SeenLast!.ShipType = string.IsNullOrEmpty(theShipType) ? "-" : theShipType;
             // An empty name falls back to the ship type, and an empty type becomes "-".
-            this.SeenLast.ShipName = string.IsNullOrEmpty(theShipName) ? theShipType : theShipName;
+            this.SeenLast.ShipName = string.IsNullOrEmpty(theShipName) ? this.SeenLast.ShipType : theShipName;
             this.SeenLast.ShipID = theShipID;
             log!.WriteLog($"Ship loudout {theShipType}/{theShipName}/{theShipID}]", EDJPLib.LogLevel.Debug);
 
@@ -1324,7 +1325,7 @@ namespace EliteDangerousJournalProcessor
         {
             set
             {
-                if (overlay != null) { overlay.DisplayOverride = true; }
+                if (overlay != null) { overlay.DisplayOverride = value; }
             }
         }
 
@@ -1379,16 +1380,16 @@ namespace EliteDangerousJournalProcessor
             isDisposing = true;
             isProcessing = false;
 
-            if (explorationValueHandler != null)
-            {
-                explorationValueHandler.Flush();
-            }
-
             // The loop waits for an in-flight heartbeat to finish, giving up after 10,000,000
             // iterations.
             for (int i = 0; isDoingHeartbeat && i < 10000000; i++)
             {
                 // burn baby burn
+            }
+
+            if (explorationValueHandler != null)
+            {
+                explorationValueHandler.Flush();
             }
 
             Microsoft.Win32.SystemEvents.PowerModeChanged -= OnPowerChange;
