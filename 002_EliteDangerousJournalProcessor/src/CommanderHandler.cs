@@ -201,13 +201,15 @@ namespace EliteDangerousJournalProcessor
         /// </summary>
         private void SetGenericFIDIfMissing()
         {
-            // The counter restarts on every call, and numbering follows dictionary enumeration
-            // order. For example, two commanders without an FID get Z1000000 and Z1000001.
+            // Numbering follows dictionary enumeration order and skips placeholders already held.
+            // For example, two commanders without an FID get Z1000000 and Z1000001.
             int genericFIDCounter = 1000000;
             foreach (var k in _commanders.Keys)
             {
                 if (_commanders[k].FID == "" || _commanders[k].FID == "0")
                 {
+                    while (_commanders.Values.Any(c => c.FID == $"Z{genericFIDCounter}"))
+                        genericFIDCounter++;
                     // Only the FID property is changed, never a key, so changing it while
                     // enumerating Keys does not invalidate the enumerator.
                     _commanders[k].FID = $"Z{genericFIDCounter}";
