@@ -77,8 +77,10 @@ namespace EliteDangerousJournalProcessor
         void worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             // Runs after DoWork ends normally, by cancel, or through the catch, so the controls
-            // always come back.
+            // always come back. After an abort confirmed on close, the form closes now.
             SetState(true);
+            if (isCancelling)
+                Close();
         }
 
         void worker_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
@@ -133,11 +135,11 @@ namespace EliteDangerousJournalProcessor
                                     Coords c = coord_dict[ss];
                                     if (rbtnJSON.Checked)
                                     {
-                                        outputLine = $"\"event\":\"FSDJump\", \"StarSystem\":\"{s}\", \"StarPos\":[{c.X},{c.Y},{c.Z}]";
+                                        outputLine = FormattableString.Invariant($"\"event\":\"FSDJump\", \"StarSystem\":\"{s}\", \"StarPos\":[{c.X},{c.Y},{c.Z}]");
                                         outputLine = "{" + outputLine + "}";
                                     }
                                     else
-                                        outputLine = $"\"{s}\",{c.X},{c.Y},{c.Z}";
+                                        outputLine = FormattableString.Invariant($"\"{s}\",{c.X},{c.Y},{c.Z}");
 
                                     sw.WriteLine(outputLine);
                                     linesWritten++;
@@ -395,7 +397,8 @@ namespace EliteDangerousJournalProcessor
             Utils.SaveSettings(_log);
 
             // Position is saved before this prompt, even if the close is then refused. OK sets the
-            // flag the read and write loops poll, then waits a second for the worker to notice.
+            // flag the read and write loops poll, waits a second for the worker to notice, and keeps
+            // the form open until the worker ends.
             if (worker.IsBusy)
             {
                 if (MessageBox.Show("Are you sure?", "Abort", MessageBoxButtons.OKCancel) == DialogResult.OK)
@@ -412,6 +415,7 @@ namespace EliteDangerousJournalProcessor
                     catch
                     {
                     }
+                    e.Cancel = worker.IsBusy;
                 }
                 else
                 {

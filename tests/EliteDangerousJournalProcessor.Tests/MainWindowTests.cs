@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO.Compression;
 using System.Text.Json;
 using System.Windows.Forms;
@@ -137,18 +138,27 @@ public class MainWindowTests
         UI.Find(form, "txtSystemJSON").Text = dump;
         UI.Find(form, "txtInputSystemList").Text = list;
         UI.Find(form, "txtOutputFile").Text = output;
-        UI.Click(form, "btnStart");
-        UI.WaitFor(() => UI.Find(form, "lblProgress").Text == "Done, 2 lines written" && UI.Find(form, "btnStart").Enabled);
-        Assert.Equal(new[] { "\"colonia\",-9530.5,-910.28125,19808.125", "\"Sol\",0,0,0" }, File.ReadAllLines(output));
+        // A user whose culture writes decimal commas gets the same files.
+        CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            UI.Click(form, "btnStart");
+            UI.WaitFor(() => UI.Find(form, "lblProgress").Text == "Done, 2 lines written" && UI.Find(form, "btnStart").Enabled);
+            Assert.Equal(new[] { "\"colonia\",-9530.5,-910.28125,19808.125", "\"Sol\",0,0,0" }, File.ReadAllLines(output));
 
-        // An unpacked dump, written out as journal-like JSON lines.
-        string plain = Path.Combine(main.Base, "systems.json");
-        File.WriteAllLines(plain, new[] { "{\"id64\":10477373803,\"name\":\"Sol\",\"coords\":{\"x\":0,\"y\":0,\"z\":0}}" });
-        UI.Find(form, "txtSystemJSON").Text = plain;
-        ((RadioButton)UI.Find(form, "rbtnJSON")).Checked = true;
-        UI.Click(form, "btnStart");
-        UI.WaitFor(() => UI.Find(form, "lblProgress").Text == "Done, 1 lines written" && UI.Find(form, "btnStart").Enabled);
-        Assert.Equal(new[] { "{\"event\":\"FSDJump\", \"StarSystem\":\"Sol\", \"StarPos\":[0,0,0]}" }, File.ReadAllLines(output));
+            // An unpacked dump, written out as journal-like JSON lines.
+            string plain = Path.Combine(main.Base, "systems.json");
+            File.WriteAllLines(plain, new[] { "{\"id64\":3238296097059,\"name\":\"Colonia\",\"coords\":{\"x\":-9530.5,\"y\":-910.28125,\"z\":19808.125}}" });
+            UI.Find(form, "txtSystemJSON").Text = plain;
+            ((RadioButton)UI.Find(form, "rbtnJSON")).Checked = true;
+            UI.Click(form, "btnStart");
+            UI.WaitFor(() => UI.Find(form, "lblProgress").Text == "Done, 1 lines written" && UI.Find(form, "btnStart").Enabled);
+            Assert.Equal(new[] { "{\"event\":\"FSDJump\", \"StarSystem\":\"colonia\", \"StarPos\":[-9530.5,-910.28125,19808.125]}" }, File.ReadAllLines(output));
+        }
+        finally
+        {
+            CultureInfo.DefaultThreadCurrentCulture = null;
+        }
     }
 
     [Fact]
