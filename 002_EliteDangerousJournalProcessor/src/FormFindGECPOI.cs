@@ -104,9 +104,9 @@ namespace EliteDangerousJournalProcessor
             double mincuration = this.cboxMinCurationScore.SelectedIndex;
 
             int catid = -1;
-            // "Any" never goes into catid_lookup, so choosing it leaves catid at -1 and the
-            // category filter passes every POI.
-            if (catid_lookup.ContainsKey(this.cboxCategory.SelectedItem.ToString() ?? ""))
+            // "Any" never goes into catid_lookup, so choosing it, or Go before Load has built the
+            // lookup, leaves catid at -1 and the category filter passes every POI.
+            if (catid_lookup?.ContainsKey(this.cboxCategory.SelectedItem.ToString() ?? "") == true)
             {
                 catid = catid_lookup[this.cboxCategory.SelectedItem.ToString() ?? ""];
             }

@@ -87,7 +87,9 @@ namespace EliteDangerousJournalProcessor
             }
 
             // Handle any current DPI
-            double currentDpi = CreateGraphics().DpiX / 96d;
+            double currentDpi;
+            using (Graphics g = CreateGraphics())
+                currentDpi = g.DpiX / 96d;
             // Heights are scaled by DPI/96. At 144 DPI the factor is 1.5, so the row height of 25
             // becomes 37.
             dataGridView1.ColumnHeadersHeight = (int)(dataGridView1.ColumnHeadersHeight * currentDpi);
@@ -119,7 +121,7 @@ namespace EliteDangerousJournalProcessor
                     row.Cells[4].Value = poi.Rating.ToString();
                     
                     // Hack to fix GEC's XX rating for POIs with no rating, Curation is the column with XX
-                    row.Cells[5].Value = "--";
+                    row.Cells[5].Value = poi.Curation > 0 ? poi.Curation.ToString() : "--";
 
                     row.Cells[6].Value = poi.AvgStars.ToString();
                     row.Cells[7].Value = poi.Rare;

@@ -54,7 +54,7 @@ public class LookupTests
         WaitFor(() => category.Items.Count == 4);
         Assert.Equal(new object[] { "Any", "Colony", "Planetary Feature", "Stellar Feature" }, category.Items.Cast<object>());
 
-        string[]? systems = null, names = null, categories = null;
+        string[]? systems = null, names = null, categories = null, curations = null;
         string? found = null;
         void Look(Form theResults)
         {
@@ -62,6 +62,7 @@ public class LookupTests
             systems = Column(grid, 0);
             names = Column(grid, 2);
             categories = Column(grid, 3);
+            curations = Column(grid, 5);
             found = Find(theResults, "lblResults").Text;
         }
 
@@ -70,6 +71,7 @@ public class LookupTests
         Assert.Equal("GEC POIs", Modal(form, "btnGo", DialogResult.None, Look));
         Assert.Equal(new[] { "Colonia", "Eol Prou RS-T d3-1" }, systems);
         Assert.Equal(new[] { "Colony", "Planetary Feature" }, categories);
+        Assert.Equal(new[] { "4", "3" }, curations);
         Assert.Equal("Found 2 result(s), showing 2", found);
 
         // The second search reads the cache the first wrote.
@@ -82,6 +84,12 @@ public class LookupTests
         category.SelectedItem = "Stellar Feature";
         Assert.Equal("No data", Modal(form, "btnGo"));
         Assert.True(File.Exists(Path.Combine(main.Data, "CACHE", "geccats.json")));
+
+        // Go before the categories have come searches every category.
+        form.Close();
+        File.Delete(Path.Combine(main.Data, "CACHE", "geccats.json"));
+        ((Button)Find(main.Form, "btnFindGECPOI")).PerformClick();
+        Assert.Equal("GEC POIs", Modal(Opened<FormFindGECPOI>(), "btnGo"));
     }
 
     [Fact]
