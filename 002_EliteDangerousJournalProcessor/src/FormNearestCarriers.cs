@@ -152,7 +152,9 @@ namespace EliteDangerousJournalProcessor
             }
 
             // At 144 dpi the factor is 1.5, so the 25 px row template becomes 37.
-            double uiScaleFactor = this.CreateGraphics().DpiX / 96d;   // normal = 96dpi..
+            double uiScaleFactor;
+            using (Graphics g = this.CreateGraphics())
+                uiScaleFactor = g.DpiX / 96d;   // normal = 96dpi..
 
             dataGridView1.ColumnHeadersHeight = (int)(dataGridView1.ColumnHeadersHeight * uiScaleFactor);
             dataGridView1.RowTemplate.Height = (int)(dataGridView1.RowTemplate.Height * uiScaleFactor);
@@ -222,6 +224,7 @@ namespace EliteDangerousJournalProcessor
                 _log.WriteLog(ex.StackTrace ?? "", EDJPLib.LogLevel.Info);
                 MessageBox.Show("An error occurred " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Close();
+                return;
             }
             this.Cursor = Cursors.Default;
             dataGridView1.SortCompare += new DataGridViewSortCompareEventHandler(DGV_SortCompare);

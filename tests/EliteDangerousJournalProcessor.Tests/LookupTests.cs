@@ -42,6 +42,12 @@ public class LookupTests
         Assert.Equal(0.0.ToString("N2") + " LY", Column(grid, 2)[0]);
         Assert.Contains("Quiet Harbour", File.ReadAllText(Path.Combine(main.Data, "CACHE", "dssafc.json")));
         Assert.Contains("Field Tender", File.ReadAllText(Path.Combine(main.Data, "CACHE", "igaufc.json")));
+
+        // A cached carrier without coordinates: the error is shown, the window closed and not shown again.
+        Click(form, "btnClose");
+        File.WriteAllText(Path.Combine(main.Data, "CACHE", "dssafc.json"), "{\"carriers\":[{\"name\":\"DSSA Lost\",\"system\":\"Nowhere\"}]}");
+        Assert.Equal("Error", Modal(main.Form, "btnNearestCarrier"));
+        WaitFor(() => Application.OpenForms.OfType<FormNearestCarriers>().Last() is { IsDisposed: true, Visible: false });
     }
 
     [Fact]
