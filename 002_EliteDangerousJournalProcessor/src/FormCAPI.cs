@@ -42,10 +42,12 @@ namespace EliteDangerousJournalProcessor
             catch (OperationCanceledException)
             {
                 MessageBox.Show("Login cancelled.");
+                btnGetVSC.Enabled = true;
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Error: " + ex.Message);
+                btnGetVSC.Enabled = true;
             }
         }
 
@@ -104,7 +106,7 @@ namespace EliteDangerousJournalProcessor
 
                 request1.Headers.Add("Authorization", "Bearer " + token);
 
-                var res = await _httpClient.SendAsync(request1);
+                using var res = await _httpClient.SendAsync(request1);
 
                 int StatusCode = (int)res.StatusCode;
 
@@ -144,6 +146,12 @@ namespace EliteDangerousJournalProcessor
             {
                 MessageBox.Show("An error occurred: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+            finally
+            {
+                // Download comes back once no retry is pending: after a save, an error or the last retry.
+                if (!timer.Enabled)
+                    btnDo.Enabled = true;
+            }
         }
 
         private void btnClose_Click(object sender, EventArgs e)
@@ -159,7 +167,7 @@ namespace EliteDangerousJournalProcessor
 
                 request1.Headers.Add("Authorization", "Bearer " + token);
 
-                var res = await _httpClient.SendAsync(request1);
+                using var res = await _httpClient.SendAsync(request1);
 
                 int StatusCode = (int)res.StatusCode;
 

@@ -11,6 +11,13 @@ namespace EliteDangerousJournalProcessor.Tests;
 [Collection("services")]
 public class MainWindowTests
 {
+    private readonly EDJPLib.Tests.ServicesServer _server;
+
+    public MainWindowTests(EDJPLib.Tests.ServicesServer theServer)
+    {
+        _server = theServer;
+    }
+
     static readonly string[] Journal =
     {
         "{\"timestamp\":\"2024-05-01T10:00:00Z\",\"event\":\"Fileheader\",\"part\":1,\"Odyssey\":true,\"gameversion\":\"4.0.0.1800\",\"build\":\"r300000/r0 \"}",
@@ -159,6 +166,33 @@ public class MainWindowTests
         {
             CultureInfo.DefaultThreadCurrentCulture = null;
         }
+    }
+
+    [Fact]
+    public void DownloadsTheVisitedStarsCacheAgainAfterALoginThatFailed()
+    {
+        using var main = new MainWindow();
+        Assert.Equal("Are you sure?", UI.Click(main.Form, "btnCAPI", theAnswer: DialogResult.Yes));
+        var form = UI.Opened<FormCAPI>();
+
+        // The sign-in service is down: Login says so, and works once it is back.
+        _server.Stop();
+        try
+        {
+            UI.Modal(form, "btnGetVSC");
+        }
+        finally
+        {
+            _server.Start();
+        }
+        Assert.StartsWith("Error: ", UI.Message);
+        UI.Click(form, "btnGetVSC");
+        UI.WaitFor(() => UI.Find(form, "btnDo").Enabled);
+
+        // The file is ready at the second ask; then Download can be clicked again.
+        Assert.Equal("Success", UI.Modal(form, "btnDo"));
+        UI.WaitFor(() => UI.Find(form, "btnDo").Enabled);
+        Assert.True(File.Exists(Path.Combine(main.Data, "vsc.zip")));
     }
 
     [Fact]
