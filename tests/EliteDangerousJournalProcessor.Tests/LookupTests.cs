@@ -42,6 +42,12 @@ public class LookupTests
         Assert.Equal(0.0.ToString("N2") + " LY", Column(grid, 2)[0]);
         Assert.Contains("Quiet Harbour", File.ReadAllText(Path.Combine(main.Data, "CACHE", "dssafc.json")));
         Assert.Contains("Field Tender", File.ReadAllText(Path.Combine(main.Data, "CACHE", "igaufc.json")));
+
+        // A cached carrier without coordinates: the error is shown, the window closed and not shown again.
+        Click(form, "btnClose");
+        File.WriteAllText(Path.Combine(main.Data, "CACHE", "dssafc.json"), "{\"carriers\":[{\"name\":\"DSSA Lost\",\"system\":\"Nowhere\"}]}");
+        Assert.Equal("Error", Modal(main.Form, "btnNearestCarrier"));
+        WaitFor(() => Application.OpenForms.OfType<FormNearestCarriers>().Last() is { IsDisposed: true, Visible: false });
     }
 
     [Fact]
@@ -54,7 +60,7 @@ public class LookupTests
         WaitFor(() => category.Items.Count == 4);
         Assert.Equal(new object[] { "Any", "Colony", "Planetary Feature", "Stellar Feature" }, category.Items.Cast<object>());
 
-        string[]? systems = null, names = null, categories = null;
+        string[]? systems = null, names = null, categories = null, curations = null;
         string? found = null;
         void Look(Form theResults)
         {
@@ -62,6 +68,7 @@ public class LookupTests
             systems = Column(grid, 0);
             names = Column(grid, 2);
             categories = Column(grid, 3);
+            curations = Column(grid, 5);
             found = Find(theResults, "lblResults").Text;
         }
 
@@ -70,6 +77,7 @@ public class LookupTests
         Assert.Equal("GEC POIs", Modal(form, "btnGo", DialogResult.None, Look));
         Assert.Equal(new[] { "Colonia", "Eol Prou RS-T d3-1" }, systems);
         Assert.Equal(new[] { "Colony", "Planetary Feature" }, categories);
+        Assert.Equal(new[] { "4", "3" }, curations);
         Assert.Equal("Found 2 result(s), showing 2", found);
 
         // The second search reads the cache the first wrote.
@@ -82,6 +90,12 @@ public class LookupTests
         category.SelectedItem = "Stellar Feature";
         Assert.Equal("No data", Modal(form, "btnGo"));
         Assert.True(File.Exists(Path.Combine(main.Data, "CACHE", "geccats.json")));
+
+        // Go before the categories have come searches every category.
+        form.Close();
+        File.Delete(Path.Combine(main.Data, "CACHE", "geccats.json"));
+        ((Button)Find(main.Form, "btnFindGECPOI")).PerformClick();
+        Assert.Equal("GEC POIs", Modal(Opened<FormFindGECPOI>(), "btnGo"));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO.Compression;
 using System.Text.Json;
 using System.Windows.Forms;
@@ -10,6 +11,13 @@ namespace EliteDangerousJournalProcessor.Tests;
 [Collection("services")]
 public class MainWindowTests
 {
+    private readonly EDJPLib.Tests.ServicesServer _server;
+
+    public MainWindowTests(EDJPLib.Tests.ServicesServer theServer)
+    {
+        _server = theServer;
+    }
+
     static readonly string[] Journal =
     {
         "{\"timestamp\":\"2024-05-01T10:00:00Z\",\"event\":\"Fileheader\",\"part\":1,\"Odyssey\":true,\"gameversion\":\"4.0.0.1800\",\"build\":\"r300000/r0 \"}",
@@ -146,18 +154,54 @@ public class MainWindowTests
         UI.Find(form, "txtSystemJSON").Text = dump;
         UI.Find(form, "txtInputSystemList").Text = list;
         UI.Find(form, "txtOutputFile").Text = output;
-        UI.Click(form, "btnStart");
-        UI.WaitFor(() => UI.Find(form, "lblProgress").Text == "Done, 2 lines written" && UI.Find(form, "btnStart").Enabled);
-        Assert.Equal(new[] { "\"colonia\",-9530.5,-910.28125,19808.125", "\"Sol\",0,0,0" }, File.ReadAllLines(output));
+        // A user whose culture writes decimal commas gets the same files.
+        CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            UI.Click(form, "btnStart");
+            UI.WaitFor(() => UI.Find(form, "lblProgress").Text == "Done, 2 lines written" && UI.Find(form, "btnStart").Enabled);
+            Assert.Equal(new[] { "\"colonia\",-9530.5,-910.28125,19808.125", "\"Sol\",0,0,0" }, File.ReadAllLines(output));
 
-        // An unpacked dump, written out as journal-like JSON lines.
-        string plain = Path.Combine(main.Base, "systems.json");
-        File.WriteAllLines(plain, new[] { "{\"id64\":10477373803,\"name\":\"Sol\",\"coords\":{\"x\":0,\"y\":0,\"z\":0}}" });
-        UI.Find(form, "txtSystemJSON").Text = plain;
-        ((RadioButton)UI.Find(form, "rbtnJSON")).Checked = true;
-        UI.Click(form, "btnStart");
-        UI.WaitFor(() => UI.Find(form, "lblProgress").Text == "Done, 1 lines written" && UI.Find(form, "btnStart").Enabled);
-        Assert.Equal(new[] { "{\"event\":\"FSDJump\", \"StarSystem\":\"Sol\", \"StarPos\":[0,0,0]}" }, File.ReadAllLines(output));
+            // An unpacked dump, written out as journal-like JSON lines.
+            string plain = Path.Combine(main.Base, "systems.json");
+            File.WriteAllLines(plain, new[] { "{\"id64\":3238296097059,\"name\":\"Colonia\",\"coords\":{\"x\":-9530.5,\"y\":-910.28125,\"z\":19808.125}}" });
+            UI.Find(form, "txtSystemJSON").Text = plain;
+            ((RadioButton)UI.Find(form, "rbtnJSON")).Checked = true;
+            UI.Click(form, "btnStart");
+            UI.WaitFor(() => UI.Find(form, "lblProgress").Text == "Done, 1 lines written" && UI.Find(form, "btnStart").Enabled);
+            Assert.Equal(new[] { "{\"event\":\"FSDJump\", \"StarSystem\":\"colonia\", \"StarPos\":[-9530.5,-910.28125,19808.125]}" }, File.ReadAllLines(output));
+        }
+        finally
+        {
+            CultureInfo.DefaultThreadCurrentCulture = null;
+        }
+    }
+
+    [Fact]
+    public void DownloadsTheVisitedStarsCacheAgainAfterALoginThatFailed()
+    {
+        using var main = new MainWindow();
+        Assert.Equal("Are you sure?", UI.Click(main.Form, "btnCAPI", theAnswer: DialogResult.Yes));
+        var form = UI.Opened<FormCAPI>();
+
+        // The sign-in service is down: Login says so, and works once it is back.
+        _server.Stop();
+        try
+        {
+            UI.Modal(form, "btnGetVSC");
+        }
+        finally
+        {
+            _server.Start();
+        }
+        Assert.StartsWith("Error: ", UI.Message);
+        UI.Click(form, "btnGetVSC");
+        UI.WaitFor(() => UI.Find(form, "btnDo").Enabled);
+
+        // The file is ready at the second ask; then Download can be clicked again.
+        Assert.Equal("Success", UI.Modal(form, "btnDo"));
+        UI.WaitFor(() => UI.Find(form, "btnDo").Enabled);
+        Assert.True(File.Exists(Path.Combine(main.Data, "vsc.zip")));
     }
 
     [Fact]
