@@ -1,5 +1,5 @@
 // Stand-in for the GameOverlay.Net renderer (Direct2D, Windows only, not served by the registry).
-// Only the drawing members the overlay (003_EliteOverlay/src/Overlay.cs) calls; they draw with
+// Only the drawing members the overlay (EliteOverlay/src/Overlay.cs) calls; they draw with
 // System.Drawing into a bitmap of the window's size. When the environment variable
 // GAMEOVERLAY_FRAME_PNG names a file, each finished frame is saved there as PNG.
 using System.Drawing.Drawing2D;

@@ -1,5 +1,5 @@
 // Stand-in for the GameOverlay.Net renderer (Direct2D, Windows only, not served by the registry).
-// Only the window members the overlay (003_EliteOverlay/src/Overlay.cs) calls. There is no
+// Only the window members the overlay (EliteOverlay/src/Overlay.cs) calls. There is no
 // on-screen window: a background thread raises SetupGraphics once, then DrawGraphics at FPS
 // into the Graphics' bitmap, and DestroyGraphics when the window is disposed.
 using System.Diagnostics;
