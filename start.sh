@@ -6,7 +6,7 @@ set -euo pipefail
 root="$(cd "$(dirname "$0")" && pwd)"
 base="$(realpath -m "${1:-$root/run}")"
 mkdir -p "$base"
-dotnet build "$root/002_EliteDangerousJournalProcessor" -nologo -v q
+dotnet build "$root/EliteDangerousJournalProcessor" -nologo -v q
 
 port="${EDJP_SERVICES_PORT:-8765}"
 python3 "$root/stubs/services/server.py" --port "$port" &
@@ -15,7 +15,7 @@ trap 'kill $server' EXIT
 export EDJP_SERVICES_URL="http://127.0.0.1:$port"
 export MONO_CONFIG="$root/stubs/windows/mono-config"
 
-exe="$root/002_EliteDangerousJournalProcessor/bin/Debug/net48/EliteDangerousJournalProcessor.exe"
+exe="$root/EliteDangerousJournalProcessor/bin/Debug/net48/EliteDangerousJournalProcessor.exe"
 if [ -n "${DISPLAY:-}" ]; then
     mono "$exe" -b "$base"
 else
