@@ -302,8 +302,8 @@ namespace EDJPLib
             boxCorners.Add(new Coords(boxCorners[0].X + BoxelSize, boxCorners[0].Y + BoxelSize, boxCorners[0].Z + BoxelSize));
 
             List<double> distances = new List<double>();
-            foreach (var cyclone in boxCorners)
-                distances.Add(cyclone.DistanceTo(c));
+            foreach (var corner in boxCorners)
+                distances.Add(corner.DistanceTo(c));
 
             return distances;
         }
