@@ -26,8 +26,8 @@ namespace EDJPLib
         /// </summary>
         public static bool MatchSectorBoxelMass(ulong a, ulong b)
         {
-            int masscode = (int)(7 - (a & 7));
-            int right = 64 - (23 + masscode * 3);
+            int boxelBits = (int)(7 - (a & 7));
+            int right = 64 - (23 + boxelBits * 3);
             a <<= right;
             a >>= right;
             b <<= right;
