@@ -54,7 +54,7 @@ namespace EDJPLib
         }
 
         /// <summary>
-        /// Returns {z, y, x} boxel coordinates, or an empty array when the name isn't generated or
+        /// Returns {x, y, z} boxel coordinates, or an empty array when the name isn't generated or
         /// a value is out of range.
         /// </summary>
         public int[] GetBoxelFromCode()
@@ -70,18 +70,18 @@ namespace EDJPLib
                 // 1.
                 int modifiedN1 = ((this.N1 * 26 * 26 * 26) + (third * 26 * 26) + (second * 26) + first);
 
-                // Splits the number into three 7-bit parts; 1 gives z=1, y=0, x=0.
-                int z = modifiedN1 % 128;                                //Mod N1 to obtain the smallest value
-                int y = (modifiedN1 - z) / 128 % 128;                    //Get remainder by subtracating the smallest value then mod it by 128
-                int x = (((modifiedN1 - z) / 128) - y) / 128;            //Subtract the middle value then divide by 128
+                // Splits the number into three 7-bit parts; 1 gives x=1, y=0, z=0.
+                int x = modifiedN1 % 128;                                //Mod N1 to obtain the smallest value
+                int y = (modifiedN1 - x) / 128 % 128;                    //Get remainder by subtracating the smallest value then mod it by 128
+                int z = (((modifiedN1 - x) / 128) - y) / 128;            //Subtract the middle value then divide by 128
 
                 // Each part must be below 2^(7 - mass code), e.g. below 128 for 'a' and below 1
                 // for 'h'.
-                if (z < Math.Pow(2, 7 - this.Masscode) &&
+                if (x < Math.Pow(2, 7 - this.Masscode) &&
                     y < Math.Pow(2, 7 - this.Masscode) &&
-                    x < Math.Pow(2, 7 - this.Masscode)) 
+                    z < Math.Pow(2, 7 - this.Masscode)) 
                 {
-                    return new int[] { z, y, x };
+                    return new int[] { x, y, z };
                 }
             }
             return new int[] { };
