@@ -54,10 +54,10 @@ public abstract class ExternalHelperBase
     /// </summary>
     protected string GetHeader(string theHeader, HttpResponseMessage theResult)
     {
-        string breaker = "";
+        string value = "";
         if (theResult.Headers.TryGetValues(theHeader, out IEnumerable<string> inethead))
-            breaker = inethead.FirstOrDefault();
+            value = inethead.FirstOrDefault();
 
-        return breaker;
+        return value;
     }
 }
