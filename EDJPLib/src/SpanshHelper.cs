@@ -120,8 +120,7 @@ namespace EDJPLib
                     }
                     else
                     {
-                        List<string> parentret = JsonSerializer.Deserialize<List<string>>(resp);
-                        ret = parentret;
+                        ret = JsonSerializer.Deserialize<List<string>>(resp);
                     }
                 }
             }
