@@ -57,7 +57,7 @@ namespace EDJPLib
         /// </summary>
         Found,
         /// <summary>
-        /// Biology status confirmed
+        /// EDSM holds every body of the system
         /// </summary>
         Complete,
         /// <summary>
@@ -75,7 +75,7 @@ namespace EDJPLib
     }
 
     /// <summary>
-    /// This Enum is to be used to track the status of the Journal Monitor
+    /// The outcome of the last call made through a helper
     /// </summary>
     public enum HelperResponse
     {
