@@ -16,10 +16,10 @@ namespace EliteOverlay
         /// <summary>
         /// TTL is in milliseconds, because MessageQueue subtracts stopwatch milliseconds from it.
         /// </summary>
-        public Message(string theText, int theFrameTTL, string theBrush, bool theHasBackground, bool theScroll)
+        public Message(string theText, int theTTL, string theBrush, bool theHasBackground, bool theScroll)
         {
             Text = theText;
-            TTLRemaining = theFrameTTL;
+            TTLRemaining = theTTL;
             BrushName = theBrush;
             HasBackground = theHasBackground;
             Scroll = theScroll;
