@@ -302,9 +302,7 @@ namespace EliteOverlay
 
         public void AddMessage(string theMessage, int TTLMillisecs, QueuePosition thePosition, bool theScroll)
         {
-            Message tempMessage = new Message(theMessage, TTLMillisecs, "elite", true, theScroll);
-
-            _messageQueues[thePosition].Add(tempMessage);
+            _messageQueues[thePosition].Add(new Message(theMessage, TTLMillisecs, "elite", true, theScroll));
         }
 
         public void UpdateOverlay(bool isActive, bool hasFocus, bool isFSSMode)
