@@ -187,7 +187,7 @@ namespace EliteDangerousJournalProcessor
                 {
                     WriteIndented = false,
                     IgnoreReadOnlyProperties = true
-                } as JsonSerializerOptions;
+                };
                 string fileOutput = "";
                 // Sorting by key keeps the file order stable between writes.
                 foreach (KeyValuePair<UInt64, Journal> entry in _journals.OrderBy(t => t.Key))
