@@ -112,7 +112,7 @@ namespace EliteDangerousJournalProcessor
                     {
                         WriteIndented = true,
                         IgnoreReadOnlyProperties = true
-                    } as JsonSerializerOptions;
+                    };
                     // Stamps the running version so the saved file records which version wrote it.
                     LastVersion = _version;
                     string strText = JsonSerializer.Serialize(this, options);
