@@ -873,7 +873,7 @@ namespace EliteDangerousJournalProcessor
                 foreach (var id64 in _sold)
                 {
                     // Each ID takes 8 bytes, so n sold systems make a file of 4 + 8n bytes.
-                    bw.Write((UInt64)(id64));
+                    bw.Write(id64);
                 }
 
                 // write the buffer to the file
@@ -894,7 +894,7 @@ namespace EliteDangerousJournalProcessor
                     // The field order must match ReadCurrentData exactly: name, ID64, Days,
                     // ValueEstimate, SystemNumBodies, then the number of body records.
                     bw.Write(sysname);
-                    bw.Write((UInt64)(_data[sysname].ID64));
+                    bw.Write(_data[sysname].ID64);
                     bw.Write(_data[sysname].Days);
                     bw.Write(_data[sysname].ValueEstimate);
                     bw.Write(_data[sysname].SystemNumBodies);
