@@ -650,8 +650,7 @@ namespace EliteDangerousJournalProcessor
             double bodyValue;
             // TypeCode must be a key in FormulaK, or the Dictionary indexer throws
             // KeyNotFoundException.
-            double normalK = ExplorationValueHandler.FormulaK[theBody.TypeCode].K;
-            double k = normalK;
+            double k = ExplorationValueHandler.FormulaK[theBody.TypeCode].K;
 
             k += (theBody.Attributes & TERRAFORMABLE) == TERRAFORMABLE ? ExplorationValueHandler.FormulaK[theBody.TypeCode].TerraformableK : 0;
 
@@ -693,8 +692,7 @@ namespace EliteDangerousJournalProcessor
 
             bool efficiencyBonus = (theBody.Attributes & HASMAPPINGEFFICIENCY) == HASMAPPINGEFFICIENCY;
 
-            double normalK = ExplorationValueHandler.FormulaK[theBody.TypeCode].K;
-            double k = normalK;
+            double k = ExplorationValueHandler.FormulaK[theBody.TypeCode].K;
             double terraformableK = ExplorationValueHandler.FormulaK[theBody.TypeCode].TerraformableK;
 
             if ((theBody.Attributes & ISSTAR) == ISSTAR)
