@@ -658,7 +658,7 @@ namespace EliteDangerousJournalProcessor
             {
                 // For a default star of mass 1: (1200 + 1200/66.25) / 3 = 406, which is raised to
                 // the 500 floor.
-                bodyValue = Math.Max((k + (theBody.Mass * k / MultiplierStar)) / 3, 500);
+                bodyValue = Math.Max((k + (theBody.Mass * k / MultiplierStar)) / 3, MinValueBeforeFirstDiscovery);
             }
             else
             {
