@@ -718,11 +718,11 @@ namespace EliteDangerousJournalProcessor
             return (int)Math.Round(bodyValue);
         }
 
-        private double CalculateStarValue(double k, double mass, bool isFirstDicoverer)
+        private double CalculateStarValue(double k, double mass, bool isFirstDiscoverer)
         {
             // For a default star of mass 1: 1200 + 1200/66.25 = 1218.1, or 3167.1 once multiplied
             // by 2.6 for first discovery.
-            return Math.Max(k + (mass * k / MultiplierStar), MinValueBeforeFirstDiscovery) * (isFirstDicoverer ? MultiplierFirstDiscovered : 1);
+            return Math.Max(k + (mass * k / MultiplierStar), MinValueBeforeFirstDiscovery) * (isFirstDiscoverer ? MultiplierFirstDiscovered : 1);
         }
 
         private double CalculatePlanetValue(double k, double mass, bool isFirstDiscoverer, bool isMapped, bool isFirstMapped, bool withEfficiencyBonus, 
