@@ -1247,14 +1247,14 @@ namespace EliteDangerousJournalProcessor
         {
             // The result is true when the helper moved to another entry. Only then are the
             // clipboard and overlay updated, and the message queue purged.
-            bool cleared = this.sysClipboardHelper!.Next(increment);
-            if (cleared)
+            bool moved = this.sysClipboardHelper!.Next(increment);
+            if (moved)
             {
                 this.ClipboardHandler.SetText(sysClipboardHelper!.CurrentSystem);
                 this.UpdateSysClipboard();
                 this.AddMessage($"Clipboard set to {sysClipboardHelper!.CurrentSystem}", QueuePosition.BottomLeft, true);
             }
-            return cleared;
+            return moved;
         }
 
         public SysClipboardHelper SystemClipboardHelper { get { return sysClipboardHelper!; } }
