@@ -1226,8 +1226,7 @@ namespace EliteDangerousJournalProcessor
                 try
                 {
                     // If the saved file fails to parse, the existing currentSystem stays in use.
-                    SystemController sc = JsonSerializer.Deserialize<SystemController>(csysjson)!;
-                    currentSystem = sc;
+                    currentSystem = JsonSerializer.Deserialize<SystemController>(csysjson)!;
                     log!.WriteLog("CurrentSystem read [" + fn + "]", EDJPLib.LogLevel.Debug);
                 }
                 catch (Exception ex)
