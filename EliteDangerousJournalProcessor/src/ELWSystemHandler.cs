@@ -41,7 +41,7 @@ namespace EliteDangerousJournalProcessor
                     // FileShare.ReadWrite lets the file be opened while another handle, such as
                     // the appending writer, still has it open.
                     var fs = new FileStream(_filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                    using (var tw = new StreamReader(fs))
+                    using (var reader = new StreamReader(fs))
                     {
                         var jsonString = "";
                         var opts = new JsonSerializerOptions
@@ -53,7 +53,7 @@ namespace EliteDangerousJournalProcessor
 
                         // The file is JSON lines: each line is parsed on its own, so a record must
                         // never span more than one line.
-                        while ((jsonString = tw.ReadLine()) != null)
+                        while ((jsonString = reader.ReadLine()) != null)
                         {
                             JSON.ELWSystem? elws = JsonSerializer.Deserialize<JSON.ELWSystem>(jsonString, opts);
                             _elwsystems[elws!.System!.System.SystemName] = true;
