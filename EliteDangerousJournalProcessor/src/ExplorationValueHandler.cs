@@ -650,8 +650,7 @@ namespace EliteDangerousJournalProcessor
             double bodyValue;
             // TypeCode must be a key in FormulaK, or the Dictionary indexer throws
             // KeyNotFoundException.
-            double normalK = ExplorationValueHandler.FormulaK[theBody.TypeCode].K;
-            double k = normalK;
+            double k = ExplorationValueHandler.FormulaK[theBody.TypeCode].K;
 
             k += (theBody.Attributes & TERRAFORMABLE) == TERRAFORMABLE ? ExplorationValueHandler.FormulaK[theBody.TypeCode].TerraformableK : 0;
 
@@ -659,7 +658,7 @@ namespace EliteDangerousJournalProcessor
             {
                 // For a default star of mass 1: (1200 + 1200/66.25) / 3 = 406, which is raised to
                 // the 500 floor.
-                bodyValue = Math.Max((k + (theBody.Mass * k / MultiplierStar)) / 3, 500);
+                bodyValue = Math.Max((k + (theBody.Mass * k / MultiplierStar)) / 3, MinValueBeforeFirstDiscovery);
             }
             else
             {
@@ -693,8 +692,7 @@ namespace EliteDangerousJournalProcessor
 
             bool efficiencyBonus = (theBody.Attributes & HASMAPPINGEFFICIENCY) == HASMAPPINGEFFICIENCY;
 
-            double normalK = ExplorationValueHandler.FormulaK[theBody.TypeCode].K;
-            double k = normalK;
+            double k = ExplorationValueHandler.FormulaK[theBody.TypeCode].K;
             double terraformableK = ExplorationValueHandler.FormulaK[theBody.TypeCode].TerraformableK;
 
             if ((theBody.Attributes & ISSTAR) == ISSTAR)
@@ -720,11 +718,11 @@ namespace EliteDangerousJournalProcessor
             return (int)Math.Round(bodyValue);
         }
 
-        private double CalculateStarValue(double k, double mass, bool isFirstDicoverer)
+        private double CalculateStarValue(double k, double mass, bool isFirstDiscoverer)
         {
             // For a default star of mass 1: 1200 + 1200/66.25 = 1218.1, or 3167.1 once multiplied
             // by 2.6 for first discovery.
-            return Math.Max(k + (mass * k / MultiplierStar), MinValueBeforeFirstDiscovery) * (isFirstDicoverer ? MultiplierFirstDiscovered : 1);
+            return Math.Max(k + (mass * k / MultiplierStar), MinValueBeforeFirstDiscovery) * (isFirstDiscoverer ? MultiplierFirstDiscovered : 1);
         }
 
         private double CalculatePlanetValue(double k, double mass, bool isFirstDiscoverer, bool isMapped, bool isFirstMapped, bool withEfficiencyBonus, 
@@ -873,7 +871,7 @@ namespace EliteDangerousJournalProcessor
                 foreach (var id64 in _sold)
                 {
                     // Each ID takes 8 bytes, so n sold systems make a file of 4 + 8n bytes.
-                    bw.Write((UInt64)(id64));
+                    bw.Write(id64);
                 }
 
                 // write the buffer to the file
@@ -894,7 +892,7 @@ namespace EliteDangerousJournalProcessor
                     // The field order must match ReadCurrentData exactly: name, ID64, Days,
                     // ValueEstimate, SystemNumBodies, then the number of body records.
                     bw.Write(sysname);
-                    bw.Write((UInt64)(_data[sysname].ID64));
+                    bw.Write(_data[sysname].ID64);
                     bw.Write(_data[sysname].Days);
                     bw.Write(_data[sysname].ValueEstimate);
                     bw.Write(_data[sysname].SystemNumBodies);
