@@ -164,8 +164,7 @@ public sealed class LKSolver
 
         if (!closedTour && forcedEnd >= 0)
         {
-            var t = globalBestTour;
-            if (t[^1] != forcedEnd && globalBestTour.Contains(forcedEnd))
+            if (globalBestTour[^1] != forcedEnd && globalBestTour.Contains(forcedEnd))
             {
                 globalBestTour.Remove(forcedEnd);
                 globalBestTour.Add(forcedEnd);
