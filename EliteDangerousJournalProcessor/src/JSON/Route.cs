@@ -39,8 +39,7 @@ namespace EliteDangerousJournalProcessor.JSON
 
         public string CurrentDestinationAsString()
         {
-            string result = RouteWaypoints.Count > 0 ? RouteWaypoints[CurrentDestination].SystemName : "";
-            return result;
+            return RouteWaypoints.Count > 0 ? RouteWaypoints[CurrentDestination].SystemName : "";
         }
 
         public string ProgressAsString()
