@@ -185,8 +185,7 @@ namespace EliteDangerousJournalProcessor
             lblWaypointColor.BackColor = colorDialogWaypoint.Color;
             colorDialogFont.Color = Color.LightGoldenrodYellow;
             lblFontColor.BackColor = colorDialogFont.Color;
-            Font newFont = new Font("Arial", 10);
-            fontDialogSystemName.Font = newFont;
+            fontDialogSystemName.Font = new Font("Arial", 10);
             chkSystemNames.Checked = false;
             // Synced by hand because setting Checked to a value it already has raises no
             // CheckedChanged.
@@ -318,8 +317,7 @@ namespace EliteDangerousJournalProcessor
             // subtracted so a shape of that size drawn from the returned top-left corner sits
             // centred. The int casts truncate toward zero. For example, x=4500, z=-4500 gives
             // (1100, 1655); x=0, z=0 with offset 11 gives (994, 1550).
-            Point newPoint = new Point((int)(x / 45.0 + 1000.0 - offset / 2.0), (int)(-z / 45.0 + 1555.5555555555557 - offset / 2.0));
-            return newPoint;
+            return new Point((int)(x / 45.0 + 1000.0 - offset / 2.0), (int)(-z / 45.0 + 1555.5555555555557 - offset / 2.0));
         }
 
         private void DrawLine(Graphics g, Pen p, Coords s1, Coords s2)
