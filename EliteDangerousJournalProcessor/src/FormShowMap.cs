@@ -50,7 +50,7 @@ namespace EliteDangerousJournalProcessor
                 // hit tests, so they stay clickable inside it.
                 if (pos.Y < cCaption)
                 {
-                    m.Result = (IntPtr)2;  // HTCAPTION
+                    m.Result = (IntPtr)HT_CAPTION;
                     return;
                 }
                 if (pos.X >= this.ClientSize.Width - cGrip && pos.Y >= this.ClientSize.Height - cGrip)
