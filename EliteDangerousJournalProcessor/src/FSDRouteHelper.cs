@@ -175,7 +175,6 @@ public class FSDRouteHelper
                 // Each new boxel starts at system 0, counting forwards.
                 _boxelSurvey.CurrentN2 = 0;
                 _boxelSurvey.IncrementForwards = true;
-                ID64 i = new ID64(_boxelSurvey.CurrentID64);
                 // The clipboard is set here only when it is not held back for the galaxy map, so
                 // ClipboardSetText always gets false and copies at once.
                 if (_cfg.UpdateClipboardWhenEnteringGalMap == false)
