@@ -291,7 +291,7 @@ namespace EliteDangerousJournalProcessor
                     }
                     // A file containing JSON null deserializes to null. The Version access then
                     // throws, and the catch below reports it.
-                    BoxelSurvey bs = System.Text.Json.JsonSerializer.Deserialize<BoxelSurvey>(json, (System.Text.Json.JsonSerializerOptions)null);
+                    BoxelSurvey bs = System.Text.Json.JsonSerializer.Deserialize<BoxelSurvey>(json);
                     // Old-format files are converted in memory before they fill the form. They are
                     // written in the new format only when saved.
                     if (bs.Version == 1) { bs.ConvertVersion1ToVersion2(); }
