@@ -241,13 +241,13 @@ namespace EliteDangerousJournalProcessor
         private void InitialiseDetails(ulong theId64, bool nextSystem)
         {
             ID64 id64 = new ID64(theId64);
-            ID64 id64next = new ID64(theId64);
-            id64next.N2 = 0;
+            ID64 id64base = new ID64(theId64);
+            id64base.N2 = 0;
             txtPrefix.Text = sn.GetSystemName(id64, false);
             // From the current system the survey starts one system further on, since that one is
             // already being visited. For example, N2 5 gives a start N2 of 6.
             txtStartN2.Text = (id64.N2 + (nextSystem ? 1 : 0)).ToString();
-            txtBaseID64.Text = id64next.GetID64.ToString();
+            txtBaseID64.Text = id64base.GetID64.ToString();
             gboxStart.Enabled = false;
             gboxSurveyDetails.Enabled = true;
             txtSaveFilename.Text = System.IO.Path.Combine(Environment.CurrentDirectory, "DATA", _core.GetCurrentCommanderFID(), "default.boxelsurvey");
