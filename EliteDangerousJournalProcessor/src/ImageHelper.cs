@@ -137,9 +137,9 @@ namespace EliteDangerousJournalProcessor
                 // The sector comes from the last system seen by the core, not from the screenshot
                 // record.
                 ID64 id64 = new ID64(core.SeenLast.StarSystemID64);
-                var edsm = core.SectorName;
+                var sn = core.SectorName;
 
-                String sectorName = edsm.FormatSectorName(edsm.GetSectorName(id64.Sector));
+                String sectorName = sn.FormatSectorName(sn.GetSectorName(id64.Sector));
                 filenamePart = ExpandFilename(filenameFormat, screenshot, core.SeenLast.CommanderName, sectorName, core.SeenLast.ShipType, core.SeenLast.ShipName, core.SeenLast.ShipID, fmtDateTime).Replace('\\', System.IO.Path.DirectorySeparatorChar);
                 filenamePart += isEnhanced ? "_Enhanced" : isOverlay ? "_Overlay" : "";
                 outputFilename = System.IO.Path.Combine(outputFolder, filenamePart + ".png");
