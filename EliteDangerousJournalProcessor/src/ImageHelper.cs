@@ -364,8 +364,7 @@ namespace EliteDangerousJournalProcessor
 
             // Every pixel measure on the canvas is multiplied by DpiX / 96. At 144 DPI this is
             // 1.5, giving a 5760 x 3240 canvas and a 192 px border.
-            var dpiMultiplier = blankG.DpiX / 96;
-            scalingFactor = dpiMultiplier;
+            scalingFactor = blankG.DpiX / 96;
             int edjpBorderWidth = (int)(ConstEnhancedBorder * scalingFactor);
 
             Bitmap enhanced = new Bitmap((int)(ImageWidth * scalingFactor), (int)(ImageHeight * scalingFactor));
@@ -592,7 +591,7 @@ namespace EliteDangerousJournalProcessor
 
                 WriteStringShadow("ROTATIONAL PERIOD:", g, fonts[2], edjpBorderWidth, height);
 
-                printTemp = (double)planet.RotationPeriod / 60 / 60 / 24;
+                printTemp = planet.RotationPeriod / 60 / 60 / 24;
                 
                 WriteStringShadow(printTemp.ToString("N1") + " D", g, fonts[2], centreY, height);
                 height += lineHeight[2];
