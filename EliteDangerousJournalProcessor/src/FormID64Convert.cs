@@ -56,7 +56,7 @@ namespace EliteDangerousJournalProcessor
             {
                 // Empty, non-numeric, negative or larger than 18446744073709551615 input clears
                 // the name field instead of throwing.
-                if ((string)t.Text == "" || ulong.TryParse(t.Text,out _) == false)
+                if (t.Text == "" || ulong.TryParse(t.Text,out _) == false)
                 {
                     lookup[t].Text = "";
                 }
