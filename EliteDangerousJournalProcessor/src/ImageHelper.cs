@@ -137,9 +137,9 @@ namespace EliteDangerousJournalProcessor
                 // The sector comes from the last system seen by the core, not from the screenshot
                 // record.
                 ID64 id64 = new ID64(core.SeenLast.StarSystemID64);
-                var edsm = core.SectorName;
+                var sn = core.SectorName;
 
-                String sectorName = edsm.FormatSectorName(edsm.GetSectorName(id64.Sector));
+                String sectorName = sn.FormatSectorName(sn.GetSectorName(id64.Sector));
                 filenamePart = ExpandFilename(filenameFormat, screenshot, core.SeenLast.CommanderName, sectorName, core.SeenLast.ShipType, core.SeenLast.ShipName, core.SeenLast.ShipID, fmtDateTime).Replace('\\', System.IO.Path.DirectorySeparatorChar);
                 filenamePart += isEnhanced ? "_Enhanced" : isOverlay ? "_Overlay" : "";
                 outputFilename = System.IO.Path.Combine(outputFolder, filenamePart + ".png");
@@ -364,8 +364,7 @@ namespace EliteDangerousJournalProcessor
 
             // Every pixel measure on the canvas is multiplied by DpiX / 96. At 144 DPI this is
             // 1.5, giving a 5760 x 3240 canvas and a 192 px border.
-            var dpiMultiplier = blankG.DpiX / 96;
-            scalingFactor = dpiMultiplier;
+            scalingFactor = blankG.DpiX / 96;
             int edjpBorderWidth = (int)(ConstEnhancedBorder * scalingFactor);
 
             Bitmap enhanced = new Bitmap((int)(ImageWidth * scalingFactor), (int)(ImageHeight * scalingFactor));
@@ -592,7 +591,7 @@ namespace EliteDangerousJournalProcessor
 
                 WriteStringShadow("ROTATIONAL PERIOD:", g, fonts[2], edjpBorderWidth, height);
 
-                printTemp = (double)planet.RotationPeriod / 60 / 60 / 24;
+                printTemp = planet.RotationPeriod / 60 / 60 / 24;
                 
                 WriteStringShadow(printTemp.ToString("N1") + " D", g, fonts[2], centreY, height);
                 height += lineHeight[2];
