@@ -207,7 +207,7 @@ namespace EliteDangerousJournalProcessor
             dataGridView1.Location = new Point(12, 27);
             dataGridView1.Name = "dataGridView1";
             dataGridView1.ReadOnly = true;
-            dataGridView1.RowTemplate.Height = MAX_RESULTS;
+            dataGridView1.RowTemplate.Height = 25;
             dataGridView1.Size = new Size(1144, 368);
             dataGridView1.TabIndex = 0;
             dataGridView1.CellContentClick += dataGridView1_CellContentClick;
