@@ -622,12 +622,12 @@ namespace EliteDangerousJournalProcessor
       List<int> selectedRows = new();
       Dictionary<int, bool> rowHasSelectedCells = new();
 
-      for (var toolSelect = 0; toolSelect < dataGridView1.SelectedCells.Count; toolSelect++)
+      for (var cellIndex = 0; cellIndex < dataGridView1.SelectedCells.Count; cellIndex++)
       {
-        if (rowHasSelectedCells.ContainsKey(dataGridView1.SelectedCells[toolSelect].RowIndex) == false)
+        if (rowHasSelectedCells.ContainsKey(dataGridView1.SelectedCells[cellIndex].RowIndex) == false)
         {
-          selectedRows.Add(dataGridView1.SelectedCells[toolSelect].RowIndex);
-          rowHasSelectedCells.Add(dataGridView1.SelectedCells[toolSelect].RowIndex, true);
+          selectedRows.Add(dataGridView1.SelectedCells[cellIndex].RowIndex);
+          rowHasSelectedCells.Add(dataGridView1.SelectedCells[cellIndex].RowIndex, true);
         }
       }
 
