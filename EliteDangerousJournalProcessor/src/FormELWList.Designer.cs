@@ -71,7 +71,7 @@ namespace EliteDangerousJournalProcessor
       dataGridView1.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
       dataGridView1.Size = new System.Drawing.Size(1575, 767);
       dataGridView1.TabIndex = 0;
-      dataGridView1.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(dataGridView1_CellContentChanged);
+      dataGridView1.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(dataGridView1_CellValueChanged);
       dataGridView1.MouseClick += new System.Windows.Forms.MouseEventHandler(dataGridView1_MouseClick);
       // 
       // Checkbox

@@ -228,7 +228,7 @@ namespace EliteDangerousJournalProcessor
     /// read-only, so it stays stable while the row is edited. Columns 0 to 3 and 13 are never
     /// copied back. Cleared text cells are stored as "".
     /// </summary>
-    private void dataGridView1_CellContentChanged(object sender, DataGridViewCellEventArgs e)
+    private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
     {
       if (_playerEdit)
       {
