@@ -228,7 +228,7 @@ namespace EliteDangerousJournalProcessor
     /// read-only, so it stays stable while the row is edited. Columns 0 to 3 and 13 are never
     /// copied back. Cleared text cells are stored as "".
     /// </summary>
-    private void dataGridView1_CellContentChanged(object sender, DataGridViewCellEventArgs e)
+    private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
     {
       if (_playerEdit)
       {
@@ -622,12 +622,12 @@ namespace EliteDangerousJournalProcessor
       List<int> selectedRows = new();
       Dictionary<int, bool> rowHasSelectedCells = new();
 
-      for (var toolSelect = 0; toolSelect < dataGridView1.SelectedCells.Count; toolSelect++)
+      for (var cellIndex = 0; cellIndex < dataGridView1.SelectedCells.Count; cellIndex++)
       {
-        if (rowHasSelectedCells.ContainsKey(dataGridView1.SelectedCells[toolSelect].RowIndex) == false)
+        if (rowHasSelectedCells.ContainsKey(dataGridView1.SelectedCells[cellIndex].RowIndex) == false)
         {
-          selectedRows.Add(dataGridView1.SelectedCells[toolSelect].RowIndex);
-          rowHasSelectedCells.Add(dataGridView1.SelectedCells[toolSelect].RowIndex, true);
+          selectedRows.Add(dataGridView1.SelectedCells[cellIndex].RowIndex);
+          rowHasSelectedCells.Add(dataGridView1.SelectedCells[cellIndex].RowIndex, true);
         }
       }
 
