@@ -8,7 +8,7 @@ namespace EDJPLib
     /// </summary>
     public class SystemNameComponents
     {
-        public string SystemName { get; set; }
+        public string SectorName { get; set; }
         public string BoxelCode { get; set; }
         public char MasscodeLetter { get; set; }
         /// <summary>
@@ -30,7 +30,7 @@ namespace EDJPLib
             Match BoxelMatch = Regex.Match(theSystemName, boxelRegEx);
             if (BoxelMatch.Success) 
             {
-                SystemName = BoxelMatch.Groups[1].Value;
+                SectorName = BoxelMatch.Groups[1].Value;
                 BoxelCode = BoxelMatch.Groups[2].Value;
                 MasscodeLetter = Convert.ToChar(BoxelMatch.Groups[3].Value);
                 Match n1Match = Regex.Match(BoxelMatch.Groups[4].Value, n1RegEx);

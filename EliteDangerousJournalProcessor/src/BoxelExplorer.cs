@@ -100,7 +100,7 @@ namespace EliteDangerousJournalProcessor
                 sec_c = id64.EstimateCoords(false, false);
                 SystemNameComponents snc = new SystemNameComponents(new SectorName().GetSystemName(id64));
                 this.sector = id64.Sector;
-                systemprefix = snc.SystemName;
+                systemprefix = snc.SectorName;
                 boxelX = id64.Boxel.X;
                 boxelY = id64.Boxel.Y;
                 boxelZ = id64.Boxel.Z;
@@ -910,7 +910,7 @@ namespace EliteDangerousJournalProcessor
                         if (snc.IsProcGen && id.Length == 3)
                         {
                             _setStatus(err + "\r\nBoxel position calculated instead", 2);
-                            UpdateSystemComponents(snc.SystemName, id[0], id[1], id[2], snc.Masscode, true);
+                            UpdateSystemComponents(snc.SectorName, id[0], id[1], id[2], snc.Masscode, true);
                         }
                         else
                         {

@@ -39,7 +39,7 @@ public class SectorNameTests
         {
             SystemNameComponents name = new SystemNameComponents(sn.GetSystemName(new ID64(id.GetID64)));
             Assert.True(name.IsProcGen);
-            Assert.Equal(sn.FormatSectorName(sn.GetSectorName(id.Sector)), name.SystemName);
+            Assert.Equal(sn.FormatSectorName(sn.GetSectorName(id.Sector)), name.SectorName);
             Assert.Equal(id.Masscode, name.Masscode);
             Assert.Equal(new[] { id.Boxel.X, id.Boxel.Y, id.Boxel.Z }, name.GetBoxelFromCode());
             Assert.Equal(id.N2, name.N2);
